@@ -1,5 +1,5 @@
 using System.IO.Ports;
-using HIDevice;
+using HIDevices;
 
 namespace MiriTra
 {

@@ -1,0 +1,72 @@
+using System.Collections.Generic;
+using System.IO;
+using MiriTra;
+using Xunit;
+
+namespace Tests
+{
+    public class ConfigTests
+    {
+        [Fact]
+        public void ParseReadsCommandsProfilesFaultsAndFraming()
+        {
+            Assert.True(Config.Parse(Repo.ConfigXml));
+
+            Assert.Equal("MBX-50", Config.modelNumber);
+            Assert.Equal((ushort)3, Config.protocolVersion);
+            Assert.Equal(31, Config.commands.Count);
+            Command setKV = Config.commands["SetKV"];
+            Assert.Equal("SV", setKV.commandString);
+            Assert.Equal("SV", setKV.responseString);
+            Assert.Equal(4u, setKV.arguments[0].paramLen);
+            Assert.Equal(2, Config.commands["GetStatus"].responses.Length);
+            Assert.Equal((byte)0x02, Config.start);
+            Assert.Equal((byte)0x03, Config.rstop);
+            Assert.True(Config.separatorAfterLastArg);
+
+            SeasoningProfile monthly = Config.seasoningProfiles["Monthly"];
+            Assert.Equal(4, monthly.steps);
+            Assert.Equal(new double[] { 20, 30, 40, 45 }, monthly.KV);
+            Assert.Equal(0.5, monthly.mA[3]);
+            Assert.Equal(60, monthly.seconds[0]);
+            Assert.True(Config.seasoningProfiles["Daily"].stayOnAfterSeasoning);
+            Assert.Equal("watchdogFault", Config.faultList[6]);
+        }
+
+        [Fact]
+        public void CmdFormatMapsLettersAndSkipsUnknownOnes()
+        {
+            List<Config.CmdParts> list = new List<Config.CmdParts> { Config.CmdParts.CmdEnd };
+            Config.ParseCmdFormat("PxCsAIE", list);
+            Assert.Equal(new[] { Config.CmdParts.CmdPreamble, Config.CmdParts.CmdString, Config.CmdParts.CmdSeparatorArgs,
+                Config.CmdParts.CmdArgs, Config.CmdParts.CmdIntegrity, Config.CmdParts.CmdEnd }, list.ToArray());
+        }
+
+        [Fact]
+        public void BinaryRoundTripKeepsTheConfigurationAndRefusesABadChecksum()
+        {
+            string dir = Repo.TempDir();
+            string shv = Path.Combine(dir, "Monoblock.shv");
+            Config.Parse(Repo.ConfigXml);
+            Config.SaveBinary(shv);
+
+            Config.modelNumber = "changed";
+            Assert.True(Config.LoadBinary(shv));
+            Assert.Equal("MBX-50", Config.modelNumber);
+            Assert.Equal("CS-MBX-0003", Config.partNumber);
+            Assert.Equal(31, Config.commands.Count);
+            Assert.Equal("Programs the kV setpoint in counts.", Config.commands["SetKV"].commandDescription);
+            Assert.Equal(4u, Config.commands["SetKV"].arguments[0].paramLen);
+            Assert.Equal(new double[] { 10, 20, 30, 40, 45 }, Config.seasoningProfiles["NewTube"].KV);
+            Assert.Equal(0.3, Config.seasoningProfiles["Weekly"].mA[0], 2);
+            Assert.Equal(11, Config.faultList.Count);
+            Assert.Equal(6, Config.serialResponse.Count);
+            Assert.Equal(0.1, Config.tmScaling);
+
+            byte[] data = File.ReadAllBytes(shv);
+            data[10] ^= 0x01;
+            File.WriteAllBytes(shv, data);
+            Assert.False(Config.LoadBinary(shv));
+        }
+    }
+}
