@@ -10,7 +10,7 @@ namespace Tests
         [Fact]
         public void ParseReadsCommandsProfilesFaultsAndFraming()
         {
-            Assert.True(Config.Parse(Repo.ConfigXml));
+            Repo.LoadConfig();
 
             Assert.Equal("MBX-50", Config.modelNumber);
             Assert.Equal((ushort)3, Config.protocolVersion);
@@ -47,7 +47,7 @@ namespace Tests
         {
             string dir = Repo.TempDir();
             string shv = Path.Combine(dir, "Monoblock.shv");
-            Config.Parse(Repo.ConfigXml);
+            Repo.LoadConfig();
             Config.SaveBinary(shv);
 
             Config.modelNumber = "changed";

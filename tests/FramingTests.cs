@@ -27,7 +27,7 @@ namespace Tests
         [Fact]
         public void BuildCommandFramesArgumentsAndChecksum()
         {
-            Config.Parse(Repo.ConfigXml);
+            Repo.LoadConfig();
             byte[] buf = new byte[128];
             int n = Comms.BuildCommand(Config.commands["SetKV"], new[] { "2047" }, buf, Config.serialFormat);
             Assert.Equal(Frame("SV,2047,"), buf.Take(n));
@@ -39,7 +39,7 @@ namespace Tests
         [Fact]
         public void SendCommandDecodesFieldsAndRefusesBadChecksumsAndShortReplies()
         {
-            Config.Parse(Repo.ConfigXml);
+            Repo.LoadConfig();
             using (ScriptedPeer peer = new ScriptedPeer())
             {
                 Comms comms = new Comms();
@@ -68,7 +68,7 @@ namespace Tests
         [Fact]
         public void ArgumentErrorsAreCaughtBeforeSending()
         {
-            Config.Parse(Repo.ConfigXml);
+            Repo.LoadConfig();
             Comms comms = new Comms();
             Assert.Equal(CommResult.CmdNotConnected, comms.SendCommand("GetKV"));
             Assert.Equal(CommResult.CmdErr, comms.SendCommand("SetKV", "1,2"));

@@ -27,6 +27,13 @@ namespace Tests
             get { return Path.Combine(Root, "002_MonoblockX", "config", "Monoblock.xml"); }
         }
 
+        /// <summary>Loads the shipped configuration; a simulated start earlier in this process is undone first.</summary>
+        public static void LoadConfig()
+        {
+            MiriTra.Config.isSimulation = false;
+            MiriTra.Config.Parse(ConfigXml);
+        }
+
         public static string TempDir()
         {
             string dir = Path.Combine(Path.GetTempPath(), "mbx-test-" + Guid.NewGuid().ToString("N"));

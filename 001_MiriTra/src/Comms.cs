@@ -243,6 +243,7 @@ namespace MiriTra
                 simTimer.Tick += new EventHandler(simTimer_Tick);
                 simTimer.Enabled = true;
                 commState = CommState.CommSimulation;
+                lastResult = CommResult.CmdGood;
             }
             else if (port != null)
             {
@@ -626,6 +627,7 @@ namespace MiriTra
         {
             if (commState == CommState.CommSimulation)
             {
+                lastResult = CommResult.CmdGood;
                 return simFaultCode;
             }
 
@@ -1001,6 +1003,7 @@ namespace MiriTra
                 {
                     ReceivedData.Add("hvStatus", "0");
                 }
+                lastResult = CommResult.CmdGood;
                 return ReceivedData;
             }
 

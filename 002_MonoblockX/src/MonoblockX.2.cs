@@ -14,9 +14,9 @@ namespace MonoblockX
     {
         /// <summary>
         /// Polling state machine. Each tick while connected runs one slot of gMainCommState, so a
-        /// full cycle of readings takes nine ticks. Slots 3 to 5 send nothing and only use up a
-        /// tick. While disconnected, each tick instead probes the link and tries to re-establish
-        /// it.
+        /// full cycle of readings takes nine ticks. Slot 3 reads the temperature, slot 4 the
+        /// filament current, and slot 5 only uses up a tick. While disconnected, each tick instead
+        /// probes the link and tries to re-establish it.
         /// </summary>
         private void blinkingLights_Tick(object sender, EventArgs e)
         {
@@ -32,7 +32,7 @@ namespace MonoblockX
                 {
                     case 0:
                         returnValue = Monoblock.GetKV();
-                        if(Monoblock.GetLastResult() == CommResult.SUCCESS)
+                        if(Monoblock.GetLastResult() == CommResult.CmdGood)
                         {
                             monitorContainer.NumericIndicators[0].Value = returnValue;
                             auxReadbackContainer.NumericIndicators[0].Value = returnValue;
@@ -42,26 +42,32 @@ namespace MonoblockX
                         returnValue = Monoblock.GetKVSet();
                         // The setpoint readback is skipped while the operator is editing that
                         // indicator, so a poll cannot overwrite digits being typed.
-                        if(keyTarget != setpointContainer.NumericIndicators[0] && Monoblock.GetLastResult() == CommResult.SUCCESS)
+                        if(keyTarget != setpointContainer.NumericIndicators[0] && Monoblock.GetLastResult() == CommResult.CmdGood)
                             setpointContainer.NumericIndicators[0].Value = returnValue;
                         break;
                     case 2:
                         returnValue = Monoblock.GetMA();
-                        if(Monoblock.GetLastResult() == CommResult.SUCCESS)
+                        if(Monoblock.GetLastResult() == CommResult.CmdGood)
                         {
                             monitorContainer.NumericIndicators[1].Value = returnValue;
                             auxReadbackContainer.NumericIndicators[1].Value = returnValue;
                         }
                         break;
                     case 3:
+                        returnValue = Monoblock.GetTemp();
+                        if(Monoblock.GetLastResult() == CommResult.CmdGood)
+                            tempGaugeContainer.LinearGauges[0].Pointers[0].Value = returnValue;
                         break;
                     case 4:
+                        returnValue = Monoblock.GetFilament();
+                        if(Monoblock.GetLastResult() == CommResult.CmdGood)
+                            filamentSettingsContainer.NumericIndicators[1].Value = returnValue;
                         break;
                     case 5:
                         break;
                     case 6:
                         OrderedDictionary statusStrings = Monoblock.GetStatus();
-                        if(Monoblock.GetLastResult() == CommResult.SUCCESS)
+                        if(Monoblock.GetLastResult() == CommResult.CmdGood)
                         {
                             string tempString = statusStrings[0].ToString();
                             if(tempString == "1")
@@ -86,16 +92,16 @@ namespace MonoblockX
 
                         // The same skip applies here to the mA setpoint, which is refreshed in the
                         // status slot.
-                        if(keyTarget != setpointContainer.NumericIndicators[1] && Monoblock.GetLastResult() == CommResult.SUCCESS)
+                        if(keyTarget != setpointContainer.NumericIndicators[1] && Monoblock.GetLastResult() == CommResult.CmdGood)
                             setpointContainer.NumericIndicators[1].Value = Monoblock.GetMASet();
                         // This is the only slot that drops connectionActive on a failed reply. The
                         // next tick then takes the reconnect branch below.
-                        if(Monoblock.GetLastResult() != CommResult.SUCCESS)
+                        if(Monoblock.GetLastResult() != CommResult.CmdGood)
                             connectionActive = false;
                         break;
                     case 7:
                         uint returnedData = 0;
-                        if(Monoblock.SendCommand("GetKVComp") == CommResult.SUCCESS)
+                        if(Monoblock.SendCommand("GetKVComp") == CommResult.CmdGood)
                         {
                             // Compensation values are shown only if the first received field
                             // parses as an unsigned integer. A reply that does not parse leaves
@@ -103,7 +109,7 @@ namespace MonoblockX
                             if(UInt32.TryParse(Monoblock.GetReceivedData()[0].ToString(), out returnedData))
                                 compensationContainer.NumericIndicators[0].Value = returnedData;
                         }
-                        if(Monoblock.SendCommand("GetMAComp") == CommResult.SUCCESS)
+                        if(Monoblock.SendCommand("GetMAComp") == CommResult.CmdGood)
                         {
                             if(UInt32.TryParse(Monoblock.GetReceivedData()[0].ToString(), out returnedData))
                                 compensationContainer.NumericIndicators[1].Value = returnedData;
@@ -124,7 +130,7 @@ namespace MonoblockX
                         // Only codes listed in Config.faultList change the lights. A nonzero code
                         // missing from the list leaves the previous indicators and label as they
                         // were.
-                        if(Monoblock.GetLastResult() == CommResult.SUCCESS && Config.faultList.ContainsKey(gFaultCode))
+                        if(Monoblock.GetLastResult() == CommResult.CmdGood && Config.faultList.ContainsKey(gFaultCode))
                         {
                             //Turn off all lights first
                             faultContainer.StateIndicators["led_overTemp"].Value = 0;
@@ -224,12 +230,12 @@ namespace MonoblockX
                 // A successful reply means the link is back, so the connection sequence is rerun
                 // to refresh scaling, model and firmware.
                 Monoblock.GetKV();  //doing a dummy get to see if connection is still live before reestablishing
-                if(Monoblock.GetLastResult() == CommResult.SUCCESS)
+                if(Monoblock.GetLastResult() == CommResult.CmdGood)
                 {
                     connectionActive = true;
                     InitialConnect();
                 }
-                else if(Monoblock.GetCommState() == CommState.DISCONNECTED)
+                else if(Monoblock.GetCommState() == CommState.CommDisconnected)
                 {
                     Disconnect();
                     MessageBox.Show("Connection was unexpectedly closed!\nCheck cables!", "Connection lost!", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -407,12 +413,12 @@ namespace MonoblockX
                             compValue = (uint)compensationContainer.NumericIndicators[0].Value;
                             // NOT_AVAILABLE is reported to the operator. Other failures give no
                             // message.
-                            if(Monoblock.SendCommand("SetKVComp", compValue.ToString()) == CommResult.NOT_AVAILABLE)
+                            if(Monoblock.SendCommand("SetKVComp", compValue.ToString()) == CommResult.CmdNotSupported)
                                 MessageBox.Show("This Monoblock model does not support KV temperature compensation!", "Error");
                             break;
                         case "14seg_maCompSetpoint":
                             compValue = (uint)compensationContainer.NumericIndicators[1].Value;
-                            if(Monoblock.SendCommand("SetMAComp", compValue.ToString()) == CommResult.NOT_AVAILABLE)
+                            if(Monoblock.SendCommand("SetMAComp", compValue.ToString()) == CommResult.CmdNotSupported)
                                 MessageBox.Show("This Monoblock model does not support mA temperature compensation!", "Error");
                             break;
                     }
@@ -426,7 +432,7 @@ namespace MonoblockX
         /// </summary>
         private void Connect()
         {
-            if(Monoblock.GetCommState() == CommState.DISCONNECTED || Monoblock.GetCommState() == CommState.KEEP_ALIVE)
+            if(Monoblock.GetCommState() == CommState.CommDisconnected || Monoblock.GetCommState() == CommState.CommConfigured)
             {
                 Parity parity = Parity.None;
                 switch(cbx_Parity.SelectedItem.ToString())
@@ -444,12 +450,12 @@ namespace MonoblockX
 
                 // KEEP_ALIVE reconnects with the stored settings, so the combo boxes are read only
                 // for a fresh connection.
-                if(Monoblock.GetCommState() == CommState.KEEP_ALIVE)
+                if(Monoblock.GetCommState() == CommState.CommConfigured)
                     Monoblock.Connect();
                 else
                     Monoblock.Connect(cbx_portName.SelectedItem.ToString(), int.Parse(cbx_baudRate.SelectedItem.ToString()), parity);
 
-                if(Monoblock.GetLastResult() == CommResult.SUCCESS)
+                if(Monoblock.GetLastResult() == CommResult.CmdGood)
                 {
                     txt_connectStatus.Text = "Waiting...";
                     txt_connectStatus.BackColor = Color.Yellow;
@@ -551,34 +557,34 @@ namespace MonoblockX
         {
             try
             {
-                Logger.Write((int)LogLevel.LEVEL_INFO, "Initial connection, retrieving scaling...");
+                Logger.Write(Logger.Levels.log_info, "Initial connection, retrieving scaling...");
                 Monoblock.GetScaling();
-                Logger.Write((int)LogLevel.LEVEL_INFO, "Initial connection, retrieving model number...");
+                Logger.Write(Logger.Levels.log_info, "Initial connection, retrieving model number...");
                 Monoblock.GetModelNumber();
-                Logger.Write((int)LogLevel.LEVEL_INFO, "Initial connection, retrieving firmware revision...");
+                Logger.Write(Logger.Levels.log_info, "Initial connection, retrieving firmware revision...");
                 this.Text = this.Text = "MonoblockX - " + Config.modelNumber;
                 string[] fwRev = Monoblock.GetFirmwareRev();
                 CommResult resultFirmware = Monoblock.GetLastResult();
-                if(resultFirmware == CommResult.SUCCESS)
+                if(resultFirmware == CommResult.CmdGood)
                 {
                     // The last element of the firmware reply is taken as the revision.
-                    Logger.Write((int)LogLevel.LEVEL_INFO, "Initial connection, received firmware revision: " + fwRev[fwRev.Length - 1]);
+                    Logger.Write(Logger.Levels.log_info, "Initial connection, received firmware revision: " + fwRev[fwRev.Length - 1]);
                     txt_dspRevision.Text = fwRev[fwRev.Length - 1];
-                    Logger.Write((int)LogLevel.LEVEL_INFO, "Initial connection, saving communication settings...");
+                    Logger.Write(Logger.Levels.log_info, "Initial connection, saving communication settings...");
                     // Communication settings are saved only after a successful handshake.
                     Monoblock.WriteComSettings("ComType.dat");
-                    Logger.Write((int)LogLevel.LEVEL_INFO, "Initial connection completed!");
+                    Logger.Write(Logger.Levels.log_info, "Initial connection completed!");
                     connectionActive = true;
                 }
                 else
                 {
-                    Logger.Write((int)LogLevel.LEVEL_INFO, "Initial connection failed to retrieve firmware revision with: " + resultFirmware);
-                    Logger.Write((int)LogLevel.LEVEL_ERROR, "Initial connection failed to retrieve firmware revision with: " + resultFirmware);
+                    Logger.Write(Logger.Levels.log_info, "Initial connection failed to retrieve firmware revision with: " + resultFirmware);
+                    Logger.Write(Logger.Levels.log_error, "Initial connection failed to retrieve firmware revision with: " + resultFirmware);
                 }
             }
             catch(Exception e)
             {
-                Logger.Write((int)LogLevel.LEVEL_ERROR, "Exception during initial connection with: " + e.ToString());
+                Logger.Write(Logger.Levels.log_error, "Exception during initial connection with: " + e.ToString());
             }
         }
 
@@ -890,14 +896,14 @@ namespace MonoblockX
         private void pb_onOffSwitch_Click(object sender, EventArgs e)
         {
             OrderedDictionary statusStrings = Monoblock.GetStatus();
-            if(Monoblock.GetLastResult() == CommResult.SUCCESS)
+            if(Monoblock.GetLastResult() == CommResult.CmdGood)
             {
                 if((string)Monoblock.GetStatus()[0] == "1")  //HV is on
                     Monoblock.SetHV(false);
                 else
                     Monoblock.SetHV(true);
             }
-            else if(Monoblock.GetLastResult() == CommResult.NOT_CONNECTED || Monoblock.GetLastResult() == CommResult.NO_DEVICE)
+            else if(Monoblock.GetLastResult() == CommResult.CmdNotConnected || Monoblock.GetLastResult() == CommResult.CmdTimeout)
             {
                 MessageBox.Show("Please ensure you're connected to the Monoblock unit before trying to enable High Voltage!", "Not connected");
             }

@@ -234,7 +234,7 @@ namespace MonoblockX {
                         // After unlocking, the current power limit and ramp time are read back so
                         // the tab shows the unit's actual values; a reply of 1 means the 50 W
                         // limit.
-                        if (Monoblock.SendCommand("GetPower") == CommResult.Success) {
+                        if (Monoblock.SendCommand("GetPower") == CommResult.CmdGood) {
                             r = Monoblock.GetReceivedData()[0].ToString();
                             if (r == "1") {
                                 this.rb_50W_Setpoint.Checked = true;
@@ -246,7 +246,7 @@ namespace MonoblockX {
                         }
 
 
-                        if (Monoblock.SendCommand("GetRampTime") == CommResult.Success) {
+                        if (Monoblock.SendCommand("GetRampTime") == CommResult.CmdGood) {
                             r = Monoblock.GetReceivedData()[0].ToString();
                             // A non-numeric ramp time reply would throw here.
                             double tim = Convert.ToDouble(r);
@@ -485,7 +485,7 @@ namespace MonoblockX {
 
             } catch (Exception ex) {
                 MessageBox.Show("Unable to open file at: " + txt_logFilename.Text + " for logging!");
-                Logger.Write(Logger.LogLevel.Critical, "Failed to start logging in to file: " + txt_logFilename.Text +
+                Logger.Write(Logger.Levels.log_critical, "Failed to start logging in to file: " + txt_logFilename.Text +
                     " with exception: " + ex.ToString());
                 // On failure the file is closed so it is not left locked.
                 if (logWriter != null) logWriter.Close();

@@ -276,12 +276,12 @@ namespace MonoblockX
                 Config.InitSim(180, 2); // allow up to 180kV, 2mA
                 foundConfig = true;
             }
-            else if (configFile.EndsWith(".xml"))
+            else if (configFile.EndsWith(".xml") && File.Exists(configFile))
             {
                 Config.Parse(configFile); // parse the given config file
                 foundConfig = true;
             }
-            else if(configFile.EndsWith(".shv"))
+            else if(configFile.EndsWith(".shv") && File.Exists(configFile))
             {
                 // Only the binary loader reports success. XML parsing is assumed to succeed if it
                 // returns.
@@ -446,12 +446,12 @@ namespace MonoblockX
 
             // An argument error means nothing went out on the wire, so a message is shown instead
             // of the buffer.
-            if(res == CommResult.ARGUMENT_ERROR)
+            if(res == CommResult.CmdNotSupported)
             {
                 txt_commDebugTX.Text = "Not supported! (Missing args?)";
                 txt_commDebugTX.BackColor = Color.Red;
             }
-            else if(res == CommResult.COMM_ERROR)
+            else if(res == CommResult.CmdErr)
             {
                 // A failed send still shows the bytes that were attempted, marked red.
                 txt_commDebugTX.Text = ParseByteBuffer(e.data);
@@ -469,12 +469,12 @@ namespace MonoblockX
             CommResult res = e.result;
 
             // A timeout is shown in yellow, apart from a corrupt reply, which is shown in red.
-            if (res == CommResult.NO_RESPONSE)
+            if (res == CommResult.CmdTimeout)
             {
                 txt_commDebugRX.Text = "No response!";
                 txt_commDebugRX.BackColor = Color.Yellow;
             }
-            else if(res == CommResult.COMM_ERROR)
+            else if(res == CommResult.CmdErr)
             {
                 txt_commDebugRX.Text = ParseByteBuffer(e.data);
                 txt_commDebugRX.BackColor = Color.Red;

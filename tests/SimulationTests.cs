@@ -1,0 +1,144 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Dundas.Gauges.WinControl;
+using MiriTra;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The program on its simulated unit, driven through the form's own handlers.</summary>
+    public class SimulationTests
+    {
+        const string Sim = "Simulation Mode";
+
+        static bool Connected(FormSession s)
+        {
+            return Ui.Until(() => s.Status == "Connected");
+        }
+
+        static double Led(FormSession s, string name)
+        {
+            return s.Gauge("faultContainer").StateIndicators[name].Value;
+        }
+
+        [Fact]
+        public void MissingOrUnknownConfigurationShowsItsMessageAndMainEndsQuietly()
+        {
+            MethodInfo main = typeof(global::MonoblockX.MonoblockX).Assembly.GetType("MonoblockX.Program")
+                .GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic);
+            foreach (string config in new[] { "nosuch.xml", "nosuch.shv", "Monoblock.txt" })
+            {
+                using (Dialogs d = new Dialogs())
+                {
+                    main.Invoke(null, new object[] { new[] { "-F", config } });
+                    Assert.Equal("Valid configuration is missing! Please contact Northwind Instruments!", d.Last);
+                }
+            }
+        }
+
+        [Fact]
+        public void StartBuildsFaultLightsFromTheSimulationAndHidesServiceTabs()
+        {
+            using (FormSession s = new FormSession(Sim))
+            {
+                GaugeContainer faults = s.Gauge("faultContainer");
+                Assert.Equal(new[] { "led_kvHigh", "led_kvLow", "led_maHigh", "led_maLow", "led_overTemp", "led_wdgFault", "led_Interlock" },
+                    faults.StateIndicators.Select(i => i.Name).ToArray());
+                Assert.Equal(new[] { "Main", "Options", "Seasoning", "Pulse Timer", "About" },
+                    s.Get<TabControl>("tc_Main").TabPages.Cast<TabPage>().Select(t => t.Text).ToArray());
+                Assert.Equal("SWD9000-001", s.Get<TextBox>("txt_cmdSetPartNumber").Text);
+                Assert.False(s.Get<RadioButton>("rb_monthlySeasoning").Enabled);
+                Assert.False(s.Get<GroupBox>("gb_commDebug").Enabled);
+            }
+        }
+
+        [Fact]
+        public void ConnectTypeSetpointsSwitchHVTripAndResetFaultAndReconnect()
+        {
+            using (FormSession s = new FormSession(Sim))
+            using (Dialogs d = new Dialogs())
+            {
+                Ui.Click(s.Form, "btn_Connect_Click");
+                Assert.True(Connected(s));
+                Assert.Equal("Disconnect", s.Get<Button>("btn_Connect").Text);
+
+                GaugeContainer setpoints = s.Gauge("setpointContainer");
+                GaugeContainer monitor = s.Gauge("monitorContainer");
+                Ui.Type(s.Form, setpoints, "14seg_kvSetpoint", "60\r");
+                Ui.Type(s.Form, setpoints, "14seg_maSetpoint", "1.5\r");
+                Comms unit = s.Get<Comms>("Monoblock");
+                Assert.Equal(60, unit.GetKVSet());
+                Assert.Equal(1.5, unit.GetMASet());
+
+                Ui.Click(s.Form, "pb_onOffSwitch_Click");
+                Assert.True(Ui.Until(() => Math.Abs(monitor.NumericIndicators[0].Value - 60) < 0.5 && Math.Abs(monitor.NumericIndicators[1].Value - 1.5) < 0.05));
+                Assert.True(s.Get<bool>("gHVOn"));
+                Assert.Equal("HV ON", s.Get<Label>("lbl_auxHV").Text);
+
+                Ui.Click(s.Form, "pb_onOffSwitch_Click");
+                Assert.True(Ui.Until(() => monitor.NumericIndicators[0].Value == 0 && !s.Get<bool>("gHVOn")));
+                Assert.Equal("HV OFF", s.Get<Label>("lbl_auxHV").Text);
+
+                // Above 90 % of the simulated 180 kV the unit trips over-voltage.
+                Ui.Type(s.Form, setpoints, "14seg_kvSetpoint", "170\r");
+                Ui.Click(s.Form, "pb_onOffSwitch_Click");
+                ToolStripStatusLabel faultStatus = s.Get<ToolStripStatusLabel>("lbl_faultStatus");
+                Assert.True(Ui.Until(() => Led(s, "led_kvHigh") == 1 && faultStatus.Text == "FAULT!"));
+                Ui.Click(s.Form, "btn_ResetFaults_Click");
+                Assert.True(Ui.Until(() => Led(s, "led_kvHigh") == 0 && faultStatus.Text == "No Faults"));
+
+                Ui.Click(s.Form, "btn_Connect_Click");
+                Assert.Equal("Not Connected", s.Status);
+                Assert.Equal(CommState.CommDisconnected, unit.GetCommState());
+                Ui.Click(s.Form, "btn_Connect_Click");
+                Assert.True(Connected(s));
+                Assert.Empty(d.Messages);
+            }
+        }
+
+        [Fact]
+        public void TemperatureRisesWithHVAndTripsOverTemperature()
+        {
+            using (FormSession s = new FormSession(Sim))
+            {
+                Ui.Click(s.Form, "btn_Connect_Click");
+                Assert.True(Connected(s));
+                Ui.Type(s.Form, s.Gauge("setpointContainer"), "14seg_kvSetpoint", "150\r");
+                Ui.Type(s.Form, s.Gauge("setpointContainer"), "14seg_maSetpoint", "1.7\r");
+                Ui.Click(s.Form, "pb_onOffSwitch_Click");
+                LinearPointer thermometer = s.Gauge("tempGaugeContainer").LinearGauges[0].Pointers[0];
+                Assert.True(Ui.Until(() => thermometer.Value > 40));
+                Assert.True(Ui.Until(() => Led(s, "led_overTemp") == 1, 15000));
+                Assert.False(s.Get<bool>("gHVOn"));
+            }
+        }
+
+        [Fact]
+        public void TypingRulesEscBackspaceAndDecimalPoint()
+        {
+            using (FormSession s = new FormSession(Sim))
+            {
+                Ui.Click(s.Form, "btn_Connect_Click");
+                Assert.True(Connected(s));
+                GaugeContainer setpoints = s.Gauge("setpointContainer");
+                NumericIndicator kv = setpoints.NumericIndicators["14seg_kvSetpoint"];
+                Ui.Type(s.Form, setpoints, "14seg_kvSetpoint", "40\r");
+
+                Ui.Type(s.Form, setpoints, "14seg_kvSetpoint", "99");
+                Assert.Equal(99, kv.Value);
+                Ui.Type(s.Form, setpoints, "14seg_kvSetpoint", "\x1b");
+                Assert.Equal(40, kv.Value);
+
+                Ui.Type(s.Form, setpoints, "14seg_kvSetpoint", ".57\b\r");
+                Assert.Equal(0.5, s.Get<Comms>("Monoblock").GetKVSet());
+
+                // A readback is not a setpoint: clicking it starts no edit.
+                Ui.Type(s.Form, s.Gauge("monitorContainer"), "14seg_kvRdbk", "12\r");
+                Assert.Null(s.Get<NumericIndicator>("keyTarget"));
+                Assert.Equal(0.5, s.Get<Comms>("Monoblock").GetKVSet());
+            }
+        }
+    }
+}
