@@ -1,6 +1,8 @@
 #!/usr/bin/env bash
-# Builds everything and runs every test under Mono with a virtual display.
+# Builds everything and runs every test under Mono with a virtual display. The serial tests link
+# /dev/ttyUSBn ports with socat (so run as root) and need the pty shim in the test process.
 set -eu
 cd "$(dirname "$0")/.."
 export MONO_IOMAP=all
+export LD_PRELOAD="$(stubs/serial/build.sh)"
 xvfb-run -a dotnet test MonoblockX.sln "$@"

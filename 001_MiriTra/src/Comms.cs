@@ -1917,10 +1917,11 @@ namespace MiriTra
         {
             
             // A wrong argument count returns CmdNotSupported here, while the string overloads
-            // return CmdErr for the same mismatch.
+            // return CmdErr for the same mismatch. Nothing is sent; PacketSent reports the refusal.
             if (parameters.Length != cmd.arguments.Length)
             {
                 lastResult = CommResult.CmdNotSupported;
+                OnPacketSent(ref lastSentBuf, lastResult, commState);
                 return lastResult;
             }
             Byte[] buf = new Byte[128];
