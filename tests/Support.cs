@@ -16,7 +16,7 @@ namespace Tests
 
         static string FindRoot()
         {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            string dir = Path.GetDirectoryName(typeof(Repo).Assembly.Location);
             while (!File.Exists(Path.Combine(dir, "MonoblockX.sln")))
                 dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
             return dir;

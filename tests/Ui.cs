@@ -127,6 +127,20 @@ namespace Tests
             });
         }
 
+        /// <summary>Answers an open or save file dialog with the given path.</summary>
+        public Dialogs File(string path)
+        {
+            return Answer(f =>
+            {
+                List<Control> all = new List<Control>();
+                Action<Control> walk = null;
+                walk = c => { foreach (Control k in c.Controls) { all.Add(k); walk(k); } };
+                walk(f);
+                all.Where(c => c.GetType() == typeof(ComboBox)).ElementAt(1).Text = path;
+                all.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+            });
+        }
+
         public string Last
         {
             get { return Messages.Count > 0 ? Messages[Messages.Count - 1] : null; }
@@ -175,6 +189,8 @@ namespace Tests
             Dir = dir ?? Repo.TempDir();
             Environment.CurrentDirectory = Dir;
             MiriTra.Config.isSimulation = false;
+            // As Main does before it builds the form.
+            Application.EnableVisualStyles();
             Form = new global::MonoblockX.MonoblockX(config, port, baud, parity, -1, -1, connect);
             Form.Show();
             Ui.Pump(200);

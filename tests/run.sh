@@ -5,4 +5,4 @@ set -eu
 cd "$(dirname "$0")/.."
 export MONO_IOMAP=all
 export LD_PRELOAD="$(stubs/serial/build.sh)"
-xvfb-run -a dotnet test MonoblockX.sln "$@"
+xvfb-run -a -s "-screen 0 1280x1024x24" dotnet test MonoblockX.sln "$@"

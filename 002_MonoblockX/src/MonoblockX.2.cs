@@ -705,7 +705,7 @@ namespace MonoblockX
             do
             {
                 removedRows = 0;
-                foreach(DataGridViewRow row in dgv_seasonProfile.Rows)
+                foreach(DataGridViewRow row in dgv_seasonProfile.Rows.Cast<DataGridViewRow>().ToList())
                 {
                     if(row != dgv_seasonProfile.Rows[dgv_seasonProfile.Rows.Count - 1] &&  //no need to try and delete if it's the last row
                         row.Cells[0].Value == null && row.Cells[1].Value == null && row.Cells[2].Value == null)

@@ -203,6 +203,7 @@ namespace MonoblockX {
                     if (PasswordBox.Prompt(2, "<unlock-code>", "Please enter the password for Engineering Mode:",
                             "Incorrect Password, if you do not have the password for Engineering Mode please contact Contoso Instruments:")) {
                         tc_Main.TabPages.Add(engTab);
+                        btn_genDocs.Visible = true;
                     }
 
                 } else {

@@ -406,15 +406,15 @@ namespace MonoblockX
                     {
                         tc_Main.SelectedIndex = 1;
                     }
-
-                    // A negative coordinate means no position was given, so the default start
-                    // position is kept.
-                    if(nx >= 0 && ny >= 0)
-                    {
-                        this.StartPosition = FormStartPosition.Manual;
-                        this.Location = new Point(nx, ny);
-                    }
                 }
+            }
+
+            // A negative coordinate means no position was given, so the default start
+            // position is kept.
+            if(nx >= 0 && ny >= 0)
+            {
+                this.StartPosition = FormStartPosition.Manual;
+                this.Location = new Point(nx, ny);
             }
 
             // All three pages are fetched by index before any is removed. Removing one first would

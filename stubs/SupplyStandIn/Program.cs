@@ -41,6 +41,7 @@ namespace SupplyStandIn
         readonly Dictionary<string, string> stored = new Dictionary<string, string>();
         readonly string[] firmware;
         readonly Stopwatch clock = Stopwatch.StartNew();
+        bool answered;
         bool hvOn;
         bool remote;
         int faultCode;
@@ -119,6 +120,9 @@ namespace SupplyStandIn
 
         string[] Act(string name, Command cmd, string[] args)
         {
+            if (!answered)
+                Console.WriteLine("link up");
+            answered = true;
             Update();
             switch (name)
             {
