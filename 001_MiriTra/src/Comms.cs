@@ -2553,9 +2553,11 @@ namespace MiriTra
                     {
                         com += (char)acc;
                     }
-                    Char[] trimChars = new Char[2];
+                    Char[] trimChars = new Char[3];
                     trimChars[0] = (Char)SPCUstart;
                     trimChars[1] = (Char)SPCUend;
+                    // Unfilled buffer slots are NUL, so NUL is trimmed together with STX and ETX.
+                    trimChars[2] = (Char)0;
                     // The reply is STX "92,<status>[,<code>]" ETX. A status of "$" means the
                     // record was accepted.
                     String[] resp = com.Trim(trimChars).Split(",".ToCharArray());

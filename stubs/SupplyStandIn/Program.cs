@@ -6,7 +6,9 @@
 // full scale with HV on, a temperature above the critical one, or a watchdog left untickled past its timeout
 // latches that fault, switches HV off and counts one arc; ClearFaults clears the fault.
 // With --boot it instead acts as one of the four bootloaders that the firmware upload methods talk to,
-// acknowledging each record and printing how many records it has received.
+// acknowledging each record and printing how many records it has received. Each bootloader answer is
+// padded with NUL bytes to the 128 characters an uploader asks for in one read: Mono's SerialPort.Read
+// into a char array waits for all the characters it was asked for, where .NET returns what has come.
 //
 //   mono SupplyStandIn.exe <config.xml|.shv> (--serial <pty> | --tcp <port>) [--firmware <rev>]
 //        [--boot altera|ti|freescale]
@@ -254,10 +256,10 @@ namespace SupplyStandIn
     /// <summary>The bootloaders that Comms' four upload methods talk to.</summary>
     class Bootloader
     {
+        public const int ReadSize = 128;
         readonly string kind;
         readonly List<byte> pending = new List<byte>();
         int records;
-        public bool Started;
 
         public Bootloader(string kind)
         {
@@ -270,10 +272,17 @@ namespace SupplyStandIn
             Console.WriteLine("records received: " + records);
         }
 
+        /// <summary>An answer as the uploader reads it: the text, then NUL bytes up to one read's size.</summary>
+        public static byte[] Padded(string answer)
+        {
+            byte[] b = new byte[ReadSize];
+            Encoding.ASCII.GetBytes(answer).CopyTo(b, 0);
+            return b;
+        }
+
         /// <summary>Takes received bytes and writes the bootloader's answers with send.</summary>
         public void Receive(byte[] data, int count, Action<byte[]> send)
         {
-            Started = true;
             for (int i = 0; i < count; i++)
             {
                 pending.Add(data[i]);
@@ -286,9 +295,9 @@ namespace SupplyStandIn
                     {
                         pending.Clear();
                         Record();
-                        send(new byte[] { 0x13 });
+                        send(Padded("\x13"));
                         Thread.Sleep(30);
-                        send(new byte[] { 0x11 });
+                        send(Padded("\x11"));
                     }
                 }
                 else if (data[i] == 0x03)
@@ -298,14 +307,14 @@ namespace SupplyStandIn
                     if (kind == "altera" && frame.StartsWith("92,"))
                     {
                         Record();
-                        send(new byte[] { 0x02, 0x03 });
+                        send(Padded("\x02\x03"));
                     }
                     else if (kind == "ti" && (frame == "91," || frame == "091,"))
-                        send(Encoding.ASCII.GetBytes("\x02" + "91" + "\x03"));
+                        send(Padded("\x02" + "91" + "\x03"));
                     else if (kind == "ti" && frame.StartsWith("092,"))
                     {
                         Record();
-                        send(Encoding.ASCII.GetBytes("\x02" + "92,$" + "\x03"));
+                        send(Padded("\x02" + "92,$" + "\x03"));
                     }
                 }
             }
@@ -381,18 +390,9 @@ namespace SupplyStandIn
             byte[] buf = new byte[512];
             Framer framer = new Framer(supply);
             Bootloader loader = boot != null ? new Bootloader(boot) : null;
+            // The 56k bootloader greets first; the line keeps the banner until the uploader opens it.
             if (boot == "freescale")
-            {
-                // The banner repeats until the uploader's first record arrives.
-                new Thread(() =>
-                {
-                    while (!loader.Started)
-                    {
-                        send(Encoding.ASCII.GetBytes("\n\rRENLARIX\n\r"));
-                        Thread.Sleep(250);
-                    }
-                }) { IsBackground = true }.Start();
-            }
+                send(Bootloader.Padded("\n\rRENLARIX\n\r"));
             int n;
             while ((n = read(buf, 0, buf.Length)) > 0)
             {
