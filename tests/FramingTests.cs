@@ -66,6 +66,37 @@ namespace Tests
         }
 
         [Fact]
+        public void StartAndStopStringsFrameAndDecode()
+        {
+            Repo.LoadConfig();
+            Config.startString = Config.respStartString = "@";
+            Config.stopString = Config.respStopString = "\r\n";
+            try
+            {
+                byte[] buf = new byte[128];
+                int n = Comms.BuildCommand(Config.commands["SetKV"], new[] { "2047" }, buf, Config.serialFormat);
+                // Only the first character of the stop string counts in the checksum.
+                Assert.Equal("@SV,2047," + (char)Checksum("SV,2047,\r") + "\r\n", Encoding.ASCII.GetString(buf, 0, n));
+
+                using (ScriptedPeer peer = new ScriptedPeer())
+                {
+                    Comms comms = new Comms();
+                    comms.Connect(Comms.IP(127, 0, 0, 1), peer.Port);
+                    peer.Reply = Encoding.ASCII.GetBytes("@ST,1,0," + (char)Checksum("ST,1,0,\r") + "\r\n");
+                    Assert.Equal(CommResult.CmdGood, comms.SendCommand("GetStatus"));
+                    Assert.Equal("0", comms.GetReceivedData()[1]);
+                    peer.Reply = Encoding.ASCII.GetBytes("#ST,1,0," + (char)Checksum("ST,1,0,\r") + "\r\n");
+                    Assert.Equal(CommResult.CmdErr, comms.SendCommand("GetStatus"));
+                    comms.Disconnect();
+                }
+            }
+            finally
+            {
+                Config.startString = Config.respStartString = Config.stopString = Config.respStopString = null;
+            }
+        }
+
+        [Fact]
         public void ArgumentErrorsAreCaughtBeforeSending()
         {
             Repo.LoadConfig();

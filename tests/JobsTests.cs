@@ -15,12 +15,6 @@ namespace Tests
     {
         const string Sim = "Simulation Mode";
 
-        static bool Connect(FormSession s)
-        {
-            Ui.Click(s.Form, "btn_Connect_Click");
-            return Ui.Until(() => s.Status == "Connected");
-        }
-
         static void Fill(DataGridView grid, params string[][] rows)
         {
             foreach (string[] row in rows)
@@ -89,7 +83,7 @@ namespace Tests
                 Ui.Click(s.Form, "btn_seasoningStartStop_Click");
                 Assert.Equal("Please ensure you're connected to the Monoblock unit before seasoning!", d.Last);
 
-                Assert.True(Connect(s));
+                Assert.True(s.Connect());
                 Ui.Type(s.Form, s.Gauge("setpointContainer"), "14seg_kvSetpoint", "170\r");
                 Ui.Click(s.Form, "pb_onOffSwitch_Click");
                 Assert.True(Ui.Until(() => s.Get<int>("gFaultCode") == 1));
@@ -105,7 +99,7 @@ namespace Tests
             using (FormSession s = new FormSession(Sim))
             using (Dialogs d = new Dialogs())
             {
-                Assert.True(Connect(s));
+                Assert.True(s.Connect());
                 Comms unit = s.Get<Comms>("Monoblock");
                 DataGridView grid = s.Get<DataGridView>("dgv_seasonProfile");
                 Fill(grid, new[] { "20", "0.2", "1" }, new[] { "30", "0.3", "2" });
@@ -149,7 +143,7 @@ namespace Tests
             {
                 Ui.Click(s.Form, "btn_pulseMode_Click");
                 Assert.Equal("Please ensure you're connected to the Monoblock unit before pulsing!", d.Last);
-                Assert.True(Connect(s));
+                Assert.True(s.Connect());
                 Ui.Type(s.Form, s.Gauge("setpointContainer"), "14seg_kvSetpoint", "30\r");
                 Ui.Click(s.Form, "btn_pulseLoadSetpoints_Click");
                 GaugeContainer b = s.Gauge("pulseSetpointsBContainer");
@@ -187,7 +181,7 @@ namespace Tests
             using (FormSession s = new FormSession(Repo.ConfigXml, unit.Port))
             using (Dialogs d = new Dialogs())
             {
-                Assert.True(Connect(s));
+                Assert.True(s.Connect());
                 d.File(file);
                 Ui.Click(s.Form, "btn_logBrowse_Click");
                 Assert.Equal(file, s.Get<TextBox>("txt_logFilename").Text);

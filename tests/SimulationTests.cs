@@ -13,11 +13,6 @@ namespace Tests
     {
         const string Sim = "Simulation Mode";
 
-        static bool Connected(FormSession s)
-        {
-            return Ui.Until(() => s.Status == "Connected");
-        }
-
         static double Led(FormSession s, string name)
         {
             return s.Gauge("faultContainer").StateIndicators[name].Value;
@@ -60,8 +55,7 @@ namespace Tests
             using (FormSession s = new FormSession(Sim))
             using (Dialogs d = new Dialogs())
             {
-                Ui.Click(s.Form, "btn_Connect_Click");
-                Assert.True(Connected(s));
+                Assert.True(s.Connect());
                 Assert.Equal("Disconnect", s.Get<Button>("btn_Connect").Text);
 
                 GaugeContainer setpoints = s.Gauge("setpointContainer");
@@ -92,8 +86,7 @@ namespace Tests
                 Ui.Click(s.Form, "btn_Connect_Click");
                 Assert.Equal("Not Connected", s.Status);
                 Assert.Equal(CommState.CommDisconnected, unit.GetCommState());
-                Ui.Click(s.Form, "btn_Connect_Click");
-                Assert.True(Connected(s));
+                Assert.True(s.Connect());
                 Assert.Empty(d.Messages);
             }
         }
@@ -103,8 +96,7 @@ namespace Tests
         {
             using (FormSession s = new FormSession(Sim))
             {
-                Ui.Click(s.Form, "btn_Connect_Click");
-                Assert.True(Connected(s));
+                Assert.True(s.Connect());
                 Ui.Type(s.Form, s.Gauge("setpointContainer"), "14seg_kvSetpoint", "150\r");
                 Ui.Type(s.Form, s.Gauge("setpointContainer"), "14seg_maSetpoint", "1.7\r");
                 Ui.Click(s.Form, "pb_onOffSwitch_Click");
@@ -120,8 +112,7 @@ namespace Tests
         {
             using (FormSession s = new FormSession(Sim))
             {
-                Ui.Click(s.Form, "btn_Connect_Click");
-                Assert.True(Connected(s));
+                Assert.True(s.Connect());
                 GaugeContainer setpoints = s.Gauge("setpointContainer");
                 NumericIndicator kv = setpoints.NumericIndicators["14seg_kvSetpoint"];
                 Ui.Type(s.Form, setpoints, "14seg_kvSetpoint", "40\r");

@@ -211,6 +211,13 @@ namespace Tests
             get { return Get<TextBox>("txt_connectStatus").Text; }
         }
 
+        /// <summary>Clicks Connect; true once the status reads Connected.</summary>
+        public bool Connect()
+        {
+            Ui.Click(Form, "btn_Connect_Click");
+            return Ui.Until(() => Status == "Connected");
+        }
+
         public void Dispose()
         {
             Ui.Get<Timer>(Form, "autoPolling").Enabled = false;

@@ -11,12 +11,6 @@ namespace Tests
     /// <summary>The program on a serial port with the supply stand-in at the other end.</summary>
     public class UnitTests
     {
-        static bool Connect(FormSession s)
-        {
-            Ui.Click(s.Form, "btn_Connect_Click");
-            return Ui.Until(() => s.Status == "Connected");
-        }
-
         static FormSession Start(Unit unit, string config = null, string dir = null)
         {
             return new FormSession(config ?? Repo.ConfigXml, unit.Port, "9600", "None", false, dir);
@@ -47,7 +41,7 @@ namespace Tests
                 using (FormSession s = Start(unit))
                 {
                     dir = s.Dir;
-                    Assert.True(Connect(s));
+                    Assert.True(s.Connect());
                     Assert.Equal("MonoblockX - MBX-50", s.Form.Text);
                     Assert.Equal("2.7", s.Get<TextBox>("txt_dspRevision").Text);
                     Assert.Equal(new[] { "SERIAL", unit.Port, "9600", "8", "None", "One" }, File.ReadAllLines(Path.Combine(dir, "ComType.dat")));
@@ -68,7 +62,7 @@ namespace Tests
             using (Unit unit = Unit.Serial())
             using (FormSession s = Start(unit))
             {
-                Assert.True(Connect(s));
+                Assert.True(s.Connect());
                 GaugeContainer setpoints = s.Gauge("setpointContainer");
                 GaugeContainer monitor = s.Gauge("monitorContainer");
                 Ui.Type(s.Form, setpoints, "14seg_kvSetpoint", "30\r");
@@ -108,7 +102,7 @@ namespace Tests
             using (Unit unit = Unit.Serial())
             using (FormSession s = Start(unit))
             {
-                Assert.True(Connect(s));
+                Assert.True(s.Connect());
                 s.Get<NumericUpDown>("num_wdgTimeout").Value = 3;
                 s.Get<CheckBox>("chk_commWatchdog").Checked = true;
                 Assert.True(unit.Printed("SetWatchdog 3"));
@@ -158,7 +152,7 @@ namespace Tests
             using (FormSession s = Start(unit))
             using (Dialogs d = new Dialogs())
             {
-                Assert.True(Connect(s));
+                Assert.True(s.Connect());
                 s.Get<RadioButton>("rb_commDebugAutoPollOff").Checked = true;
                 Assert.False(Ui.Get<System.Windows.Forms.Timer>(s.Form, "autoPolling").Enabled);
                 int lines = unit.Lines.Count;
@@ -205,7 +199,7 @@ namespace Tests
             using (FormSession s = Start(unit))
             using (Dialogs d = new Dialogs())
             {
-                Assert.True(Connect(s));
+                Assert.True(s.Connect());
                 Comms comms = s.Get<Comms>("Monoblock");
                 comms.SendCommand("PowerLimit", "0");
                 comms.SendCommand("RampTime", "1.5");
@@ -242,7 +236,7 @@ namespace Tests
             using (FormSession s = Start(unit, shv))
             {
                 Assert.Equal(11, s.Gauge("faultContainer").StateIndicators.Count);
-                Assert.True(Connect(s));
+                Assert.True(s.Connect());
                 Assert.Equal("MonoblockX - MBX-50", s.Form.Text);
                 Ui.Type(s.Form, s.Gauge("setpointContainer"), "14seg_kvSetpoint", "25\r");
                 Assert.True(unit.Printed("SetKV 2047"));
@@ -255,7 +249,7 @@ namespace Tests
             using (Unit unit = Unit.Serial())
             using (FormSession s = Start(unit))
             {
-                Assert.True(Connect(s));
+                Assert.True(s.Connect());
                 unit.Stop();
                 Assert.True(Ui.Until(() => s.Status == "Waiting...", 15000));
                 Assert.Equal(2, s.Gauge("faultContainer").StateIndicators["led_kvHigh"].Value);

@@ -411,7 +411,7 @@ namespace MonoblockX
                         case "14seg_kvCompSetpoint":
                             // The cast to uint drops any fractional part of the entered value.
                             compValue = (uint)compensationContainer.NumericIndicators[0].Value;
-                            // NOT_AVAILABLE is reported to the operator. Other failures give no
+                            // CmdNotSupported is reported to the operator. Other failures give no
                             // message.
                             if(Monoblock.SendCommand("SetKVComp", compValue.ToString()) == CommResult.CmdNotSupported)
                                 MessageBox.Show("This Monoblock model does not support KV temperature compensation!", "Error");
@@ -427,7 +427,7 @@ namespace MonoblockX
             }
         }
         /// <summary>
-        /// The connect button toggles. It opens the port when disconnected or in KEEP_ALIVE, and
+        /// The connect button toggles. It opens the port when disconnected or in CommConfigured, and
         /// otherwise disconnects.
         /// </summary>
         private void Connect()
@@ -448,7 +448,7 @@ namespace MonoblockX
                         break;
                 }
 
-                // KEEP_ALIVE reconnects with the stored settings, so the combo boxes are read only
+                // CommConfigured reconnects with the stored settings, so the combo boxes are read only
                 // for a fresh connection.
                 if(Monoblock.GetCommState() == CommState.CommConfigured)
                     Monoblock.Connect();
