@@ -652,9 +652,12 @@ namespace MonoblockX
         /// </summary>
         private void LoadSeasoningData(SeasoningProfile profile)
         {
+            loadingProfile = true;
+            // A cell left in edit mode (the grid edits on enter) would write its stale text back
+            // over the loaded profile, so that edit is ended before the rows are replaced.
+            dgv_seasonProfile.EndEdit();
             dgv_seasonProfile.Rows.Clear();
             dgv_seasonProfile.Rows.Add(profile.steps);
-            loadingProfile = true;
             for(int i = 0; i < profile.steps; i++)
             {
                 dgv_seasonProfile.Rows[i].Cells[0].Value = profile.KV[i];
