@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -45,11 +44,6 @@ namespace Tests
         public static T Get<T>(object target, string field)
         {
             return (T)target.GetType().GetField(field, Any).GetValue(target);
-        }
-
-        public static void Set(object target, string field, object value)
-        {
-            target.GetType().GetField(field, Any).SetValue(target, value);
         }
 
         public static object Call(object target, string method, params object[] args)
