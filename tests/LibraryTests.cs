@@ -67,7 +67,7 @@ namespace Tests
             comms.PacketRecv += (s, e) => events.Add("recv " + e.result + " " + Encoding.ASCII.GetString(e.data, 1, 2));
             byte[] packet = new byte[128];
             int n = Comms.BuildCommand(Config.commands["GetModelNumber"], new string[0], packet, Config.serialFormat);
-            Assert.Equal(CommResult.CmdGood, comms.SendRawPacket(packet, n));
+            Assert.Equal(CommResult.CmdGood, comms.SendRawPacket(packet.Take(n).ToArray(), n));
             Assert.Equal(packet, comms.GetLastSent());
 
             byte[] reply = new byte[128];
@@ -207,6 +207,17 @@ namespace Tests
         }
 
         [Fact]
+        public void SimulatedResetFaultsReportsSuccess()
+        {
+            Config.InitSim(180, 2);
+            Comms comms = new Comms();
+            comms.Connect();
+            Assert.Equal(CommResult.CmdGood, comms.ResetFaults());
+            comms.Disconnect();
+            Config.isSimulation = false;
+        }
+
+        [Fact]
         public void UsbListsNoDevicesHereAndConnectFails()
         {
             Repo.LoadConfig();
@@ -270,11 +281,12 @@ namespace Tests
             Assert.Equal("&lt;0x02&gt;&lt;CMD&gt;,&lt;ARG0&gt;,&lt;ARG1&gt;,&lt;CSUM&gt;&lt;0x03&gt;",
                 Config.GenerateCommandFormatHTML(Config.serialFormat, 2));
             Assert.Equal("&lt;0x02&gt;&lt;CMD&gt;&lt;CSUM&gt;&lt;0x03&gt;", Config.GenerateCommandFormatHTML(Config.serialFormat));
+            Assert.Equal("&lt;0x02&gt;&lt;CMD&gt;,&lt;ARG&gt;,&lt;CSUM&gt;&lt;0x03&gt;", Config.GenerateCommandFormatHTML(Config.serialFormat, 1));
 
             string file = Path.Combine(Repo.TempDir(), "old.html");
             Config.GenerateHTMLold(file);
             string html = File.ReadAllText(file);
-            Assert.Contains("Command with arguments:<br>&nbsp;&nbsp;&nbsp;<font face=\"Courier New\">&lt;0x02&gt;&lt;CMD&gt;,&lt;ARG&gt;&lt;CSUM&gt;&lt;0x03&gt;</font>", html);
+            Assert.Contains("Command with arguments:<br>&nbsp;&nbsp;&nbsp;<font face=\"Courier New\">&lt;0x02&gt;&lt;CMD&gt;,&lt;ARG&gt;,&lt;CSUM&gt;&lt;0x03&gt;</font>", html);
             Assert.Contains("<b>Command name:</b>&nbsp;SetKV<br>", html);
             Assert.Contains("<li><u>kvCounts:</u>&nbsp;kV setpoint in counts, 0000 to 4095</li>", html);
             Assert.Equal(31, html.Split(new[] { "<hr>" }, StringSplitOptions.None).Length - 1);

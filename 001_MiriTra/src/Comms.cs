@@ -606,6 +606,8 @@ namespace MiriTra
             if (commState == CommState.CommSimulation)
             {
                 simFaultCode = 0;
+                lastResult = CommResult.CmdGood;
+                return lastResult;
             }
             else
             {
@@ -614,8 +616,6 @@ namespace MiriTra
                     return SendCommand(Config.commands["ClearFaults"]);
                 }
             }
-            // The simulation reset also reaches this line and reports CmdNotSupported even though
-            // it cleared the fault.
             return CommResult.CmdNotSupported;
         }
 

@@ -595,13 +595,11 @@ namespace MiriTra
                     case CmdParts.CmdArgs:
                         // A single argument gets the unnumbered <ARG> token. GenerateHTML replaces
                         // it with that parameter's name, while numbered tokens stay generic.
-                        if (arg_count == 1)
-                            s += "&lt;ARG&gt;";
-                        else if (arg_count > 1)
+                        if (arg_count > 0)
                         {
                             for (int n = 0; n < arg_count; n++)
                             {
-                                s += "&lt;ARG" + n + "&gt;";
+                                s += (arg_count == 1) ? "&lt;ARG&gt;" : "&lt;ARG" + n + "&gt;";
                                 if ((n < arg_count - 1) || separatorAfterLastArg)
                                 {
                                     if (separator == 0x20)

@@ -10,10 +10,9 @@ namespace MiriTra
 
         public PacketEventArgs(ref byte[] _buf, CommResult _result, CommState _state)
         {
-            // The packet is always copied at a fixed 128 bytes, so a shorter buffer throws and a
-            // longer one is cut off.
+            // The packet is copied into a fixed 128 bytes; a longer one is cut off.
             data = new byte[128];
-            Array.Copy(_buf, data, 128);
+            Array.Copy(_buf, data, Math.Min(128, _buf.Length));
             result = _result;
             state = _state;
         }
