@@ -68,6 +68,26 @@ namespace Tests
         }
 
         [Fact]
+        public void SeasoningPresetsPickedInTurnShowEveryValue()
+        {
+            using (FormSession s = new FormSession(Repo.ConfigXml))
+            {
+                DataGridView grid = s.Get<DataGridView>("dgv_seasonProfile");
+                s.Get<TabControl>("tc_Main").SelectedTab = s.Get<TabPage>("tab_Seasoning");
+                foreach (string name in new[] { "Monthly", "Weekly", "Daily", "NewTube", "Monthly" })
+                {
+                    Point p = Ui.Centre(s.Get<RadioButton>("rb_" + char.ToLower(name[0]) + name.Substring(1) + "Seasoning"));
+                    Ui.XDo("mousemove " + p.X + " " + p.Y + " sleep 0.2 click 1 sleep 0.2");
+                    SeasoningProfile profile = Config.seasoningProfiles[name];
+                    Assert.Equal(profile.steps + 1, grid.Rows.Count);
+                    for (int i = 0; i < profile.steps; i++)
+                        Assert.Equal(new[] { profile.KV[i].ToString(), profile.mA[i].ToString(), profile.seconds[i].ToString() },
+                            grid.Rows[i].Cells.Cast<DataGridViewCell>().Select(c => c.EditedFormattedValue.ToString()));
+                }
+            }
+        }
+
+        [Fact]
         public void SeasoningRefusesBadTablesNoConnectionAndFaults()
         {
             using (FormSession s = new FormSession(Sim))
@@ -80,6 +100,10 @@ namespace Tests
                 Ui.Click(s.Form, "btn_seasoningStartStop_Click");
                 Assert.Equal("Error verifying seasoning profile table. Please check your values!", d.Last);
                 grid.Rows[0].Cells[1].Value = "0.2";
+                grid.Rows[0].Cells[2].Value = "2.5";
+                Ui.Click(s.Form, "btn_seasoningStartStop_Click");
+                Assert.Equal("Error verifying seasoning profile table. Please check your values!", d.Last);
+                grid.Rows[0].Cells[2].Value = "1";
                 Ui.Click(s.Form, "btn_seasoningStartStop_Click");
                 Assert.Equal("Please ensure you're connected to the Monoblock unit before seasoning!", d.Last);
 
@@ -90,6 +114,10 @@ namespace Tests
                 Ui.Click(s.Form, "btn_seasoningStartStop_Click");
                 Assert.Equal("Faults present! Check system status!", d.Last);
                 Assert.False(Ui.Get<System.Windows.Forms.Timer>(s.Form, "seasoningTimer").Enabled);
+
+                Ui.Click(s.Form, "btn_Connect_Click");
+                Ui.Click(s.Form, "btn_seasoningStartStop_Click");
+                Assert.Equal("Please ensure you're connected to the Monoblock unit before seasoning!", d.Last);
             }
         }
 

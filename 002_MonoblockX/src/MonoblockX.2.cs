@@ -491,6 +491,7 @@ namespace MonoblockX
         private void Disconnect()
         {
             Monoblock.Disconnect();
+            connectionActive = false;
             txt_connectStatus.Text = "Not Connected";
             txt_connectStatus.BackColor = Color.Red;
             lbl_comStatus.Text = "Com Status: Disconnected";
@@ -653,9 +654,6 @@ namespace MonoblockX
         private void LoadSeasoningData(SeasoningProfile profile)
         {
             loadingProfile = true;
-            // A cell left in edit mode (the grid edits on enter) would write its stale text back
-            // over the loaded profile, so that edit is ended before the rows are replaced.
-            dgv_seasonProfile.EndEdit();
             dgv_seasonProfile.Rows.Clear();
             dgv_seasonProfile.Rows.Add(profile.steps);
             for(int i = 0; i < profile.steps; i++)
@@ -664,6 +662,7 @@ namespace MonoblockX
                 dgv_seasonProfile.Rows[i].Cells[1].Value = profile.mA[i];
                 dgv_seasonProfile.Rows[i].Cells[2].Value = profile.seconds[i];
             }
+            dgv_seasonProfile.RefreshEdit();
             // The stay-on checkbox is also set while loadingProfile is true, for the same reason.
             cb_stayOnAfterSeasoning.Checked = profile.stayOnAfterSeasoning;
             loadingProfile = false;
@@ -732,7 +731,7 @@ namespace MonoblockX
                     {
                         double temp = Double.Parse(row.Cells[0].Value.ToString());
                         temp = Double.Parse(row.Cells[1].Value.ToString());
-                        temp = Double.Parse(row.Cells[2].Value.ToString());
+                        temp = int.Parse(row.Cells[2].Value.ToString());
                     }
                 }
                 catch
@@ -818,6 +817,7 @@ namespace MonoblockX
                 Monoblock.SetKV(Double.Parse(dgv_seasonProfile.Rows[seasonStep].Cells[0].Value.ToString()));
                 Monoblock.SetMA(Double.Parse(dgv_seasonProfile.Rows[seasonStep].Cells[1].Value.ToString()));
                 Monoblock.SetHV(true);
+                gHVOn = true;
 
                 prog_Seasoning.Visible = true;
                 lbl_Spacer.Visible = false;
@@ -832,8 +832,8 @@ namespace MonoblockX
                 btn_Clear.Enabled = false;
                 dgv_seasonProfile.FirstDisplayedScrollingRowIndex = 0;
 
-                // This is the total run length used for progress. It needs every row's seconds to
-                // be a whole number, even though verification accepted any double.
+                // This is the total run length used for progress; verification accepted only
+                // whole seconds.
                 seasonTotalSeconds = 0;
                 foreach(DataGridViewRow dgv in dgv_seasonProfile.Rows)
                 {

@@ -138,7 +138,7 @@ namespace MonoblockX {
             string execFile = System.Reflection.Assembly.GetExecutingAssembly().Location;
 
             //close serial port to allow subordinate guis to use it
-            Monoblock.Disconnect();
+            Disconnect();
 
             // Calculate tiling of GUIs
             Size avalScreen = SystemInformation.PrimaryMonitorMaximizedWindowSize;
@@ -158,6 +158,7 @@ namespace MonoblockX {
             StreamWriter debugBatch = null;
 
             if (result == DialogResult.Yes) {
+                Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
                 debugBatch = new StreamWriter(Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + "\\Monoblock  - " +
                     MiriTra.Config.modelNumber + " - " + (int)num_guiCount.Value + " GUIs.bat");
                 debugBatch.WriteLine("@echo off");
