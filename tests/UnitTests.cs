@@ -81,8 +81,9 @@ namespace Tests
                 Assert.True(Ui.Until(() => thermometer.Value > 26));
                 Assert.Equal(30, setpoints.NumericIndicators[0].Value, 1);
 
+                double hot = thermometer.Value;
                 Ui.Click(s.Form, "pb_onOffSwitch_Click");
-                Assert.True(Ui.Until(() => !s.Get<bool>("gHVOn") && monitor.NumericIndicators[0].Value == 0 && thermometer.Value == 25));
+                Assert.True(Ui.Until(() => !s.Get<bool>("gHVOn") && monitor.NumericIndicators[0].Value == 0 && thermometer.Value < hot));
 
                 // 48 kV is above 90 % of the unit's 50 kV full scale.
                 Ui.Type(s.Form, setpoints, "14seg_kvSetpoint", "48\r");

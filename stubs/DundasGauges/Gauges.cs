@@ -1,7 +1,8 @@
 // Plain stand-in for the commercial Dundas gauge control (Dundas.Gauges.WinControl), which no package
 // registry serves. It has only the members MonoblockX's form uses. GaugeContainer draws each numeric
-// indicator's value, each label's text, each state indicator's colour for its current state and the
-// thermometer's value, so a person can read the screen; it takes focus on a click and passes keys on.
+// indicator's value (with one decimal unless the designer sets Decimals), each label's text, each state
+// indicator's colour for its current state and the thermometer's value, so a person can read the screen;
+// it takes focus on a click and passes keys on.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -125,7 +126,7 @@ namespace Dundas.Gauges.WinControl
         public GradientType BackGradientType;
         public Color BorderColor;
         public Color DecimalColor;
-        public int Decimals;
+        public int Decimals = 1;
         public Color DigitColor = Color.Black;
         public int Digits;
         public NumericIndicatorStyle IndicatorStyle;

@@ -2,9 +2,11 @@
 // configuration as the program with MiriTra.Config and frames every reply with Comms.BuildCommand, so the
 // wire format is the configuration's own. Each setting command stores its argument; a query answers what
 // its setting stored; the kV, mA and filament readbacks follow their setpoints while HV is on and read 0
-// while it is off; the temperature climbs with the power while HV is on. A kV or mA setpoint above 90 % of
-// full scale with HV on, a temperature above the critical one, or a watchdog left untickled past its timeout
-// latches that fault, switches HV off and counts one arc; ClearFaults clears the fault.
+// while it is off; with a 5 s time constant the temperature approaches ambient + 50 degrees times the power
+// share (kV and mA shares of full scale) while HV is on, and cools back toward ambient while it is off. A kV
+// or mA setpoint above 90 % of full scale with HV on, a temperature above the critical one, or a watchdog
+// that no well-formed command has restarted within its timeout latches that fault, switches HV off and
+// counts one arc; ClearFaults clears the fault.
 // With --boot it instead acts as one of the four bootloaders that the firmware upload methods talk to,
 // acknowledging each record and printing how many records it has received. Each bootloader answer is
 // padded with NUL bytes to the 128 characters an uploader asks for in one read: Mono's SerialPort.Read
@@ -90,10 +92,10 @@ namespace SupplyStandIn
         void Update()
         {
             double now = Now;
+            double share = hvOn ? (Counts("SetKV") / 4095.0 + Counts("SetMA") / 4095.0) / 2.0 : 0;
+            temperature += (Ambient + 50.0 * share - temperature) * (1 - Math.Exp((lastUpdate - now) / 5.0));
             if (hvOn)
             {
-                double share = (Counts("SetKV") / 4095.0 + Counts("SetMA") / 4095.0) / 2.0;
-                temperature += (now - lastUpdate) * 5.0 * share;
                 if (Counts("SetKV") > 0.9 * 4095)
                     Trip("overVoltageFault");
                 else if (Counts("SetMA") > 0.9 * 4095)
@@ -101,8 +103,6 @@ namespace SupplyStandIn
                 else if (temperature > Config.tmCritical)
                     Trip("overTempFault");
             }
-            else
-                temperature = Ambient;
             if (watchdogSeconds > 0 && now - lastTickle > watchdogSeconds && faultCode == 0)
                 Trip("watchdogFault");
             lastUpdate = now;
@@ -126,6 +126,8 @@ namespace SupplyStandIn
                 Console.WriteLine("link up");
             answered = true;
             Update();
+            // Any well-formed command restarts the communications watchdog.
+            lastTickle = Now;
             switch (name)
             {
                 case "GetFirmwareRev":
@@ -140,7 +142,6 @@ namespace SupplyStandIn
                     return new[] { faultCode.ToString() };
                 case "ClearFaults":
                     faultCode = 0;
-                    lastTickle = Now;
                     break;
                 case "ProgHV":
                     // A latched fault keeps HV off until it is cleared.
@@ -151,10 +152,6 @@ namespace SupplyStandIn
                     break;
                 case "SetWatchdog":
                     watchdogSeconds = int.Parse(args[0]);
-                    lastTickle = Now;
-                    break;
-                case "TickleWatchdog":
-                    lastTickle = Now;
                     break;
                 case "GetTemp":
                     return new[] { ((int)Math.Round(temperature / Config.tmScaling)).ToString() };
