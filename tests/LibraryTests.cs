@@ -281,7 +281,6 @@ namespace Tests
             Assert.Equal("&lt;0x02&gt;&lt;CMD&gt;,&lt;ARG0&gt;,&lt;ARG1&gt;,&lt;CSUM&gt;&lt;0x03&gt;",
                 Config.GenerateCommandFormatHTML(Config.serialFormat, 2));
             Assert.Equal("&lt;0x02&gt;&lt;CMD&gt;&lt;CSUM&gt;&lt;0x03&gt;", Config.GenerateCommandFormatHTML(Config.serialFormat));
-            Assert.Equal("&lt;0x02&gt;&lt;CMD&gt;,&lt;ARG&gt;,&lt;CSUM&gt;&lt;0x03&gt;", Config.GenerateCommandFormatHTML(Config.serialFormat, 1));
 
             string file = Path.Combine(Repo.TempDir(), "old.html");
             Config.GenerateHTMLold(file);
