@@ -87,6 +87,13 @@ namespace Tests
                     Assert.Equal("0", comms.GetReceivedData()[1]);
                     peer.Reply = Encoding.ASCII.GetBytes("#ST,1,0," + (char)Checksum("ST,1,0,\r") + "\r\n");
                     Assert.Equal(CommResult.CmdErr, comms.SendCommand("GetStatus"));
+
+                    // A one-character stop string right after the last field, in a response without checksum.
+                    Config.stopString = Config.respStopString = "\r";
+                    Config.ParseCmdFormat("PCsAE", Config.ipResponse);
+                    peer.Reply = Encoding.ASCII.GetBytes("@ST,0,1\r");
+                    Assert.Equal(CommResult.CmdGood, comms.SendCommand("GetStatus"));
+                    Assert.Equal("1", comms.GetReceivedData()[1]);
                     comms.Disconnect();
                 }
             }

@@ -206,6 +206,66 @@ namespace Tests
             Assert.Equal(60168, Comms.CalculateS2Checksum(Firmware));
         }
 
+        /// <summary>What the action writes to Console.Error.</summary>
+        static string Errors(Action run)
+        {
+            StringWriter err = new StringWriter();
+            TextWriter old = Console.Error;
+            Console.SetError(err);
+            try
+            {
+                run();
+            }
+            finally
+            {
+                Console.SetError(old);
+            }
+            return err.ToString();
+        }
+
+        [Fact]
+        public void FirmwareUploadsBearSplitRefusedAndMissingReplies()
+        {
+            string[] records = File.ReadAllLines(Firmware);
+            List<FirmwareStatusReport> reports = null;
+            // Over TCP: replies that come a byte at a time, a refusal without an error code, and none at all.
+            using (ScriptedPeer peer = new ScriptedPeer { Reply = Encoding.ASCII.GetBytes("\x02" + "92,$\x03"), Gap = 100 })
+                Assert.Equal("", Errors(() => reports = Upload(f => Comms.TIUploadFirmwareTCP("127.0.0.1", peer.Port, Firmware, f))));
+            Assert.Equal(FirmwareUploadStates.UploadComplete, reports.Last().UploadState);
+            using (ScriptedPeer peer = new ScriptedPeer { Reply = Encoding.ASCII.GetBytes("\x02" + "92,E\x03") })
+                Assert.Contains("Bootloader failed on line 1 of 5!", Errors(() => Upload(f => Comms.TIUploadFirmwareTCP("127.0.0.1", peer.Port, Firmware, f))));
+            using (ScriptedPeer peer = new ScriptedPeer())
+            {
+                System.Threading.Tasks.Task<List<FirmwareStatusReport>> silent = System.Threading.Tasks.Task.Run(
+                    () => Upload(f => Comms.TIUploadFirmwareTCP("127.0.0.1", peer.Port, Firmware, f)));
+                Assert.True(silent.Wait(30000));
+                Assert.Equal(FirmwareErrorCodes.BootloaderNotResponding, silent.Result.Single().ErrorCode);
+            }
+
+            // Over serial: the TI bootloader refuses the second record once, without an error code,
+            // and the Altera one leaves it unanswered once; each upload then starts again from the first record.
+            int seen = 0;
+            using (SerialPeer ti = new SerialPeer(frame =>
+            {
+                if (frame == "\x02" + "91,\x03" || frame == "\x02" + "091,\x03")
+                    return "\x02" + "91\x03";
+                return ++seen == 2 ? "\x02" + "92,E\x03" : "\x02" + "92,$\x03";
+            }))
+            {
+                reports = Upload(f => Comms.TIUploadFirmware(ti.Port, 115200, Firmware, f));
+                Assert.Equal(FirmwareUploadStates.UploadComplete, reports.Last().UploadState);
+                Assert.Equal("\x02" + "091,\x03", ti.Frames[3]);
+                Assert.Equal("\x02" + "092," + records[0] + ",\x03", ti.Frames[4]);
+            }
+            seen = 0;
+            using (SerialPeer altera = new SerialPeer(frame => ++seen == 2 ? null : "\x02\x03"))
+            {
+                reports = Upload(f => Comms.AlteraUploadFirmware(altera.Port, 115200, Firmware, f));
+                Assert.Equal(FirmwareUploadStates.UploadComplete, reports.Last().UploadState);
+                Assert.Equal("\x02" + "92," + records[0] + ",B\x03", altera.Frames[2]);
+            }
+        }
+
         [Fact]
         public void SimulatedResetFaultsReportsSuccess()
         {

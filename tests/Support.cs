@@ -47,12 +47,16 @@ namespace Tests
         }
     }
 
-    /// <summary>A loopback TCP peer that answers each received packet with the bytes the test gives.</summary>
+    /// <summary>
+    /// A loopback TCP peer that answers each received packet with the bytes the test gives, at
+    /// once or, with Gap set, one byte every Gap milliseconds.
+    /// </summary>
     public sealed class ScriptedPeer : IDisposable
     {
         readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
         readonly Thread thread;
         public volatile byte[] Reply = new byte[0];
+        public volatile int Gap;
         public byte[] LastReceived = new byte[0];
 
         public ScriptedPeer()
@@ -73,6 +77,7 @@ namespace Tests
             {
                 using (Socket s = listener.AcceptSocket())
                 {
+                    s.NoDelay = true;
                     byte[] buf = new byte[256];
                     int n;
                     while ((n = s.Receive(buf)) > 0)
@@ -80,7 +85,14 @@ namespace Tests
                         byte[] got = new byte[n];
                         Array.Copy(buf, got, n);
                         LastReceived = got;
-                        s.Send(Reply);
+                        if (Gap == 0)
+                            s.Send(Reply);
+                        else
+                            foreach (byte b in Reply)
+                            {
+                                s.Send(new[] { b });
+                                Thread.Sleep(Gap);
+                            }
                     }
                 }
             }

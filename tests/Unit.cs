@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Threading;
 
 namespace Tests
@@ -35,10 +36,7 @@ namespace Tests
             if (port != null)
             {
                 far = "/tmp/supply-" + Path.GetFileName(port);
-                RemoveLinks();
-                socat = Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=" + port + " pty,raw,echo=0,link=" + far) { UseShellExecute = false });
-                if (!Ui.Until(() => File.Exists(port) && File.Exists(far), 5000))
-                    throw new Exception("socat made no pty pair");
+                socat = LinkPair(port, far);
                 // Held open so that the pair outlives a stopped stand-in.
                 holdFar = new FileStream(far, FileMode.Open, FileAccess.Write, FileShare.ReadWrite, 1);
             }
@@ -47,7 +45,23 @@ namespace Tests
 
         public static Unit Serial(string config = null, params string[] extra)
         {
-            return new Unit(config ?? Repo.ConfigXml, "/dev/ttyUSB" + Interlocked.Increment(ref nextPort), 0, extra);
+            return new Unit(config ?? Repo.ConfigXml, NextPort(), 0, extra);
+        }
+
+        internal static string NextPort()
+        {
+            return "/dev/ttyUSB" + Interlocked.Increment(ref nextPort);
+        }
+
+        /// <summary>Links a new socat pty pair as port and far, and returns the socat process.</summary>
+        internal static Process LinkPair(string port, string far)
+        {
+            File.Delete(port);
+            File.Delete(far);
+            Process socat = Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=" + port + " pty,raw,echo=0,link=" + far) { UseShellExecute = false });
+            if (!Ui.Until(() => File.Exists(port) && File.Exists(far), 5000))
+                throw new Exception("socat made no pty pair");
+            return socat;
         }
 
         public static Unit Tcp(int tcpPort, string config = null, params string[] extra)
@@ -109,6 +123,68 @@ namespace Tests
 
         void RemoveLinks()
         {
+            File.Delete(Port);
+            File.Delete(far);
+        }
+    }
+
+    /// <summary>
+    /// A bootloader scripted by the test on the far end of a pty pair linked as /dev/ttyUSBn: each
+    /// frame, up to its ETX, is kept in Frames and answered with what the test's function gives
+    /// (nothing for null), NUL-padded to the 128 characters an uploader reads at once.
+    /// </summary>
+    public sealed class SerialPeer : IDisposable
+    {
+        public readonly string Port = Unit.NextPort();
+        public readonly List<string> Frames = new List<string>();
+        readonly string far;
+        readonly Process socat;
+        readonly FileStream input;
+        readonly FileStream output;
+
+        public SerialPeer(Func<string, string> answer)
+        {
+            far = "/tmp/peer-" + Path.GetFileName(Port);
+            socat = Unit.LinkPair(Port, far);
+            input = new FileStream(far, FileMode.Open, FileAccess.Read, FileShare.ReadWrite, 1);
+            output = new FileStream(far, FileMode.Open, FileAccess.Write, FileShare.ReadWrite, 1);
+            new Thread(() => Serve(answer)) { IsBackground = true }.Start();
+        }
+
+        void Serve(Func<string, string> answer)
+        {
+            string frame = "";
+            int b;
+            try
+            {
+                while ((b = input.ReadByte()) >= 0)
+                {
+                    frame += (char)b;
+                    if (b != 0x03)
+                        continue;
+                    lock (Frames)
+                        Frames.Add(frame);
+                    string reply = answer(frame);
+                    frame = "";
+                    if (reply == null)
+                        continue;
+                    byte[] padded = new byte[128];
+                    Encoding.ASCII.GetBytes(reply).CopyTo(padded, 0);
+                    output.Write(padded, 0, padded.Length);
+                    output.Flush();
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        public void Dispose()
+        {
+            socat.Kill();
+            socat.WaitForExit();
+            input.Dispose();
+            output.Dispose();
             File.Delete(Port);
             File.Delete(far);
         }

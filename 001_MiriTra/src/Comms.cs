@@ -236,8 +236,11 @@ namespace MiriTra
                 simMARdbk = 0.0;
                 simTMRdbk = 25.0;
                 simHVOn = false;
-                // Each simulated connect makes a new 100 ms timer. The WinForms timer ticks on the
-                // UI message loop, so it needs one running.
+                // Each simulated connect makes a new 100 ms timer, after stopping the one from a
+                // connect that was not disconnected. The WinForms timer ticks on the UI message
+                // loop, so it needs one running.
+                if (commState == CommState.CommSimulation)
+                    Disconnect();
                 simTimer = new System.Windows.Forms.Timer();
                 simTimer.Interval = 100;
                 simTimer.Tick += new EventHandler(simTimer_Tick);
@@ -284,6 +287,10 @@ namespace MiriTra
                     break;
                 case CommState.CommEthernet:
                     socket.Close();
+                    commState = CommState.CommDisconnected;
+                    break;
+                case CommState.CommUSB:
+                    usbPort.Close();
                     commState = CommState.CommDisconnected;
                     break;
                 case CommState.CommSimulation:
@@ -1488,7 +1495,7 @@ namespace MiriTra
                             else
                             {
                                 String stopStr="";
-                                for (int i = localBuf; i < buf.Length && i < Config.respStopString.Length; i++)
+                                for (int i = localBuf; i < buf.Length && i < localBuf + Config.respStopString.Length; i++)
                                 {
                                     stopStr += (char)buf[i];
                                 }
@@ -1606,18 +1613,19 @@ namespace MiriTra
                     try
                     {
                         socket.Send(raw, len, SocketFlags.None);
+                        lastResult = CommResult.CmdGood;
                     }
                     catch (SocketException ex)
                     {
                         Logger.Write(Logger.Levels.log_error, "ERROR: Socket terminated on send with: " + ex.Message);
                         this.Disconnect();
+                        lastResult = CommResult.CmdErr;
                     }
                     catch (ObjectDisposedException ex)
                     {
                         Logger.Write(Logger.Levels.log_error, "ERROR: Communications fault: " + ex.Message);
+                        lastResult = CommResult.CmdErr;
                     }
-                    // As in SendCommand, CmdGood is set even when the send threw.
-                    lastResult = CommResult.CmdGood;
                     raw.CopyTo(lastSentBuf, 0);
                     OnPacketSent(ref raw, lastResult, commState);
                     break;
@@ -2176,18 +2184,20 @@ namespace MiriTra
         /// <returns>Checksum</returns>
         public static UInt16 CalculateS2Checksum(String S2File)
         {
-            StreamReader cf = new StreamReader(S2File);
             UInt32 computedChecksum = 0;
             UInt32 uiCarry = 0x0000;
-            // Peek() > 0 also stops at a NUL character, not only at end of file.
-            while (cf.Peek() > 0)
+            using (StreamReader cf = new StreamReader(S2File))
             {
-                char[] fileLine = cf.ReadLine().ToCharArray();
-                foreach (Char acc in fileLine)
+                // Peek() > 0 also stops at a NUL character, not only at end of file.
+                while (cf.Peek() > 0)
                 {
-                    computedChecksum += acc;
+                    char[] fileLine = cf.ReadLine().ToCharArray();
+                    foreach (Char acc in fileLine)
+                    {
+                        computedChecksum += acc;
+                    }
+                    computedChecksum += 0x17;
                 }
-                computedChecksum += 0x17;
             }
             // Folds the carry back into 16 bits and then takes the one's complement. Each line
             // also adds 0x17 for its stripped line ending.
@@ -2223,10 +2233,12 @@ namespace MiriTra
 
             try
             {
-                StreamReader inputStream = new StreamReader(S2File);
-                while (inputStream.Peek() >= 0)
+                using (StreamReader inputStream = new StreamReader(S2File))
                 {
-                    fileArray[lineCount++] = inputStream.ReadLine();
+                    while (inputStream.Peek() >= 0)
+                    {
+                        fileArray[lineCount++] = inputStream.ReadLine();
+                    }
                 }
                 Array.Resize(ref fileArray, lineCount);
             }
@@ -2317,7 +2329,7 @@ namespace MiriTra
                 while (timerCount < 6000 && !theBuffer.Contains(SPCUend))
                 {
                     if (theController.BytesToRead > 0)
-                        bytesRead = theController.Read(theBuffer, bytesRead, (128 - bytesRead));
+                        bytesRead += theController.Read(theBuffer, bytesRead, (128 - bytesRead));
                     Thread.Sleep(5);
                     timerCount++;
                 }
@@ -2331,9 +2343,8 @@ namespace MiriTra
                         Console.Error.WriteLine("\n\tRestarting download!");
 
                         firmwareError = FirmwareErrorCodes.UploadInterrupted;
-                        // Setting 0 and then the loop's ++ restarts the upload at line 1, not line
-                        // 0.
-                        lineCount = 0;
+                        // Setting -1 and then the loop's ++ restarts the upload at line 0.
+                        lineCount = -1;
                         uploadFailCount++;
                     }
                     else
@@ -2407,10 +2418,12 @@ namespace MiriTra
 
             try
             {
-                StreamReader inputStream = new StreamReader(S2File);
-                while (inputStream.Peek() >= 0)
+                using (StreamReader inputStream = new StreamReader(S2File))
                 {
-                    fileArray[lineCount++] = inputStream.ReadLine();
+                    while (inputStream.Peek() >= 0)
+                    {
+                        fileArray[lineCount++] = inputStream.ReadLine();
+                    }
                 }
                 Array.Resize(ref fileArray, lineCount);
             }
@@ -2440,6 +2453,7 @@ namespace MiriTra
                 else
                 {
                     Console.WriteLine("Failed!");
+                    controller.Close();
                     uploadStatus = FirmwareUploadStates.UploadFailed;
                     firmwareError = FirmwareErrorCodes.PortOpenFail;
                     if (fn_Status != null)
@@ -2452,6 +2466,7 @@ namespace MiriTra
             catch (Exception ex)
             {
                 Console.Error.WriteLine("Failed! {0}", ex.Message);
+                controller.Close();
                 uploadStatus = FirmwareUploadStates.UploadFailed;
                 firmwareError = FirmwareErrorCodes.PortOpenFail;
                 if (fn_Status != null)
@@ -2473,7 +2488,7 @@ namespace MiriTra
             theBuffer[3] = (Byte)',';
             theBuffer[4] = SPCUend;
 
-            // Sends "91," to start the bootloader, then waits up to 200 receives 50 ms apart for
+            // Sends "91," to start the bootloader, then waits up to 200 polls 50 ms apart for
             // an ETX reply.
             controller.Send(theBuffer, 0, 5,SocketFlags.None);
             // Clears the ETX that was just sent, so the wait loop does not see its own byte.
@@ -2481,9 +2496,10 @@ namespace MiriTra
             bytesRead = 0;
             while (timerCount < 200 && !theBuffer.Contains(SPCUend))
             {
-                // bytesRead is overwritten instead of added to, so a reply split across two
-                // receives overwrites its start.
-                bytesRead = controller.Receive(theBuffer, bytesRead, 128 - bytesRead, SocketFlags.None);
+                // Receives only what has come, so a silent bootloader still times out, and adds
+                // it after the bytes already read.
+                if (controller.Available > 0)
+                    bytesRead += controller.Receive(theBuffer, bytesRead, 128 - bytesRead, SocketFlags.None);
                 Thread.Sleep(50);
                 timerCount++;
             }
@@ -2532,7 +2548,8 @@ namespace MiriTra
                     Thread.Sleep(150);
                     while (timerCount < 6000 && !theBuffer.Contains(SPCUend))
                     {
-                        bytesRead = controller.Receive(theBuffer, bytesRead, 128 - bytesRead, SocketFlags.None);
+                        if (controller.Available > 0)
+                            bytesRead += controller.Receive(theBuffer, bytesRead, 128 - bytesRead, SocketFlags.None);
                         Thread.Sleep(5);
                         timerCount++;
                     }
@@ -2576,7 +2593,7 @@ namespace MiriTra
                     else if (resp[1] != "$")
                     {
                         Console.Error.WriteLine("\nBootloader failed on line {0} of {1}!", lineCount, fileArray.Length);
-                        Console.Error.WriteLine("\tError code: {0}", resp[2]);
+                        Console.Error.WriteLine("\tError code: {0}", resp.Length > 2 ? resp[2] : "");
                     }
 
                     Int32 percentComplete = (lineCount * 100) / fileArray.Length;
@@ -2632,10 +2649,12 @@ namespace MiriTra
 
             try
             {
-                StreamReader inputStream = new StreamReader(S2File);
-                while (inputStream.Peek() >= 0)
+                using (StreamReader inputStream = new StreamReader(S2File))
                 {
-                    fileArray[lineCount++] = inputStream.ReadLine();
+                    while (inputStream.Peek() >= 0)
+                    {
+                        fileArray[lineCount++] = inputStream.ReadLine();
+                    }
                 }
                 Array.Resize(ref fileArray, lineCount);
             }
@@ -2706,7 +2725,7 @@ namespace MiriTra
             while (timerCount < 20 && !theBuffer.Contains(SPCUend))
             {
                 if ((theController.BytesToRead) > 0)
-                    bytesRead = theController.Read(theBuffer, bytesRead, 128-bytesRead);
+                    bytesRead += theController.Read(theBuffer, bytesRead, 128-bytesRead);
                 Thread.Sleep(500);
                 timerCount++;
             }
@@ -2750,7 +2769,7 @@ namespace MiriTra
                     while (timerCount < 6000 && !theBuffer.Contains(SPCUend))
                     {
                         if (theController.BytesToRead > 0)
-                            bytesRead = theController.Read(theBuffer, bytesRead, (128 - bytesRead));
+                            bytesRead += theController.Read(theBuffer, bytesRead, (128 - bytesRead));
                         Thread.Sleep(5);
                         timerCount++;
                     }
@@ -2791,7 +2810,7 @@ namespace MiriTra
                             if (lineCount < fileArray.Length - 1)
                             {
                                 Console.Error.WriteLine("\nBootloader failed on line {0} of {1}!", lineCount, fileArray.Length);
-                                Console.Error.WriteLine("\tError code: {0}", resp[2]);
+                                Console.Error.WriteLine("\tError code: {0}", resp.Length > 2 ? resp[2] : "");
                                 uploadStatus = FirmwareUploadStates.UploadRetry;
                             }
                         }
@@ -2804,9 +2823,9 @@ namespace MiriTra
                             Console.Error.WriteLine("\n\tRestarting download!");
 
                             firmwareError = FirmwareErrorCodes.UploadInterrupted;
-                            // After a retry the loop's ++ resumes at line 1. "091," is sent first
+                            // After a retry the loop's ++ resumes at line 0. "091," is sent first
                             // to restart the bootloader.
-                            lineCount = 0;
+                            lineCount = -1;
                             theBuffer[0] = SPCUstart;
                             theBuffer[1] = '0';
                             theBuffer[2] = '9';
@@ -2820,7 +2839,7 @@ namespace MiriTra
                             while (timerCount < 20 && !theBuffer.Contains(SPCUend))
                             {
                                 if ((theController.BytesToRead) > 0)
-                                    bytesRead = theController.Read(theBuffer, bytesRead, 128-bytesRead);
+                                    bytesRead += theController.Read(theBuffer, bytesRead, 128-bytesRead);
                                 Thread.Sleep(500);
                                 timerCount++;
                             }
@@ -2905,10 +2924,12 @@ namespace MiriTra
 
             try
             {
-                StreamReader inputStream = new StreamReader(S2File);
-                while (inputStream.Peek() >= 0)
+                using (StreamReader inputStream = new StreamReader(S2File))
                 {
-                    fileArray[lineCount++] = inputStream.ReadLine();
+                    while (inputStream.Peek() >= 0)
+                    {
+                        fileArray[lineCount++] = inputStream.ReadLine();
+                    }
                 }
                 Array.Resize(ref fileArray, lineCount);
             }
@@ -2974,7 +2995,7 @@ namespace MiriTra
             while (timerCount < 6000 && bytesRead < 12)
             {
                 if ((theController.BytesToRead) > 0)
-                    bytesRead = theController.Read(theBuffer, bytesRead, (128 - bytesRead));
+                    bytesRead += theController.Read(theBuffer, bytesRead, (128 - bytesRead));
                 Thread.Sleep(5);
                 timerCount++;
             }

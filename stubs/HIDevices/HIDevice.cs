@@ -56,6 +56,12 @@ namespace HIDevices
             return true;
         }
 
+        public void Close()
+        {
+            stream.Dispose();
+            stream = null;
+        }
+
         /// <summary>
         /// Sends buf as one output report with the given report id, cut or padded to the report length.
         /// </summary>
