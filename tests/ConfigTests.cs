@@ -1,5 +1,9 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using MiriTra;
 using Xunit;
 
@@ -31,6 +35,28 @@ namespace Tests
             Assert.Equal(60, monthly.seconds[0]);
             Assert.True(Config.seasoningProfiles["Daily"].stayOnAfterSeasoning);
             Assert.Equal("watchdogFault", Config.faultList[6]);
+
+            // The file's numbers read the same where the decimal separator is a comma.
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Repo.LoadConfig();
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+            Assert.Equal(0.1, Config.tmScaling);
+            Assert.Equal(0.5, Config.seasoningProfiles["Monthly"].mA[3]);
+
+            // Empty arguments, responses and example elements end like any other.
+            string xml = "<configuration><commands><command><name>Ping</name><commandString>PG</commandString>"
+                + "<arguments/><responses/><example/></command></commands></configuration>";
+            Task<bool> parse = Task.Run(() => Config.Parse(new StreamReader(new MemoryStream(Encoding.ASCII.GetBytes(xml)))));
+            Assert.True(parse.Wait(10000));
+            Assert.Empty(Config.commands["Ping"].arguments);
+            Assert.Empty(Config.commands["Ping"].responses);
         }
 
         [Fact]

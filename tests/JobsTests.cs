@@ -246,6 +246,8 @@ namespace Tests
             Directory.CreateDirectory(Path.Combine(dir, "Documentation"));
             foreach (string t in Directory.GetFiles(Path.Combine(Repo.Root, "002_MonoblockX", "Documentation")))
                 File.Copy(t, Path.Combine(dir, "Documentation", Path.GetFileName(t)));
+            // A placeholder on the command template's last line takes that command too.
+            File.AppendAllText(Path.Combine(dir, "Documentation", "doc_cmds.template"), "<p>End of %CMD_NAME%</p>\n");
             using (FormSession s = new FormSession(Repo.ConfigXml, dir: dir))
             using (Dialogs d = new Dialogs())
             {
@@ -263,7 +265,10 @@ namespace Tests
                 string html = File.ReadAllText(Path.Combine(dir, "Documentation", "output.html"));
                 Assert.Contains("<title>MBX-50 Command Reference Manual</title>", html);
                 foreach (string name in Config.commands.Keys)
+                {
                     Assert.Contains("<h2>" + name + " (ID " + Config.commands[name].commandID + ")</h2>", html);
+                    Assert.Contains("<p>End of " + name + "</p>", html);
+                }
                 Assert.Contains("<li value=\"9\">SV</li>", html);
                 Assert.Contains("&lt;kvCounts&gt; = kV setpoint in counts, 0000 to 4095", html);
                 Assert.Contains("Set 25 kV: <font face=\"Courier New\">\x02SV,2047,", html);

@@ -27,15 +27,10 @@ namespace Tests
             get { return Path.Combine(Root, "002_MonoblockX", "config", "Monoblock.xml"); }
         }
 
-        /// <summary>
-        /// Loads the shipped configuration; a simulated start earlier in this process is undone first.
-        /// Parse appends to supportedPorts, and the program parses once, so the ports from earlier
-        /// parses in this process are dropped first.
-        /// </summary>
+        /// <summary>Loads the shipped configuration; a simulated start earlier in this process is undone first.</summary>
         public static void LoadConfig()
         {
             MiriTra.Config.isSimulation = false;
-            MiriTra.Config.supportedPorts = null;
             MiriTra.Config.Parse(ConfigXml);
         }
 

@@ -73,7 +73,8 @@ namespace MiriTra
 
         public static bool Parse(string filename)
         {
-            return Parse(new StreamReader(filename));
+            using (StreamReader xmlFile = new StreamReader(filename))
+                return Parse(xmlFile);
         }
 
         /// <summary>
@@ -157,10 +158,11 @@ namespace MiriTra
         }
 
 		/// <summary>
-		/// Resets every collection and format flag and then fills the fields from a flat scan of
-		/// the elements. Scalars take the last value seen. Commands and faults with a repeated name
-		/// or id overwrite the earlier entry, while a repeated profile name throws from Add. Always
-		/// returns true, and bad numbers propagate as exceptions from Parse.
+		/// Resets every collection, the port list, the framing strings and the format flags, and
+		/// then fills the fields from a flat scan of the elements. Scalars take the last value
+		/// seen. Commands and faults with a repeated name or id overwrite the earlier entry, while a
+		/// repeated profile name throws from Add. Always returns true, and bad numbers propagate as
+		/// exceptions from Parse.
 		/// </summary>
 		public static bool Parse(StreamReader xmlFile)
 		{
@@ -175,6 +177,8 @@ namespace MiriTra
             ipResponse = new List<CmdParts>();
             usbFormat = new List<CmdParts>();
             usbResponse = new List<CmdParts>();
+            supportedPorts = "";
+            startString = stopString = respStartString = respStopString = null;
 
             // These defaults apply when the XML omits the elements. Only "yes" and "no"
             // respectively flip them.
@@ -210,8 +214,8 @@ namespace MiriTra
 					else if(nodeName == "serialPort")
 					{
 						sData = reader.ReadString();
-						// Each port element appends a "kind,value\n" line. The field is never
-						// cleared between parses, so calling Parse twice accumulates entries.
+						// Each port element appends a "kind,value\n" line to the list that this
+						// parse started empty.
 						supportedPorts += "serial," + sData + "\n";
                         Console.Out.WriteLine("Serial port = " + supportedPorts);
 					}
@@ -223,7 +227,7 @@ namespace MiriTra
 					}
 					else if(nodeName == "kvScaling")
 					{
-						kvScaling = double.Parse(reader.ReadString());
+						kvScaling = double.Parse(reader.ReadString(), CultureInfo.InvariantCulture);
                         // The readback scaling follows the setpoint scaling only while it is still
                         // zero. A kvRdbkScaling element placed after kvScaling therefore overrides
                         // it, while one placed before is kept. The same holds for mA below.
@@ -233,44 +237,44 @@ namespace MiriTra
 					}
 					else if(nodeName == "maScaling")
 					{
-						maScaling = double.Parse(reader.ReadString());
+						maScaling = double.Parse(reader.ReadString(), CultureInfo.InvariantCulture);
                         if (maRdbkScaling == 0)
                             maRdbkScaling = maScaling;
                         Console.Out.WriteLine("mA scaling = " + maScaling);
                     }
                     else if (nodeName == "kvRdbkScaling")
                     {
-                        kvRdbkScaling = double.Parse(reader.ReadString());
+                        kvRdbkScaling = double.Parse(reader.ReadString(), CultureInfo.InvariantCulture);
                         Console.Out.WriteLine("KV rdbk scaling = " + kvRdbkScaling);
                     }
                     else if (nodeName == "maRdbkScaling")
                     {
-                        maRdbkScaling = double.Parse(reader.ReadString());
+                        maRdbkScaling = double.Parse(reader.ReadString(), CultureInfo.InvariantCulture);
                         Console.Out.WriteLine("mA rdbk scaling = " + maRdbkScaling);
                     }
 					else if(nodeName == "phScaling")
 					{
-						phScaling = double.Parse(reader.ReadString());
+						phScaling = double.Parse(reader.ReadString(), CultureInfo.InvariantCulture);
                         Console.Out.WriteLine("PH scaling = " + phScaling);
 					}
 					else if(nodeName == "fmScaling")
 					{
-						fmScaling = double.Parse(reader.ReadString());
+						fmScaling = double.Parse(reader.ReadString(), CultureInfo.InvariantCulture);
                         Console.Out.WriteLine("FM scaling = " + fmScaling);
 					}
 					else if(nodeName == "tmScaling")
 					{
-						tmScaling = double.Parse(reader.ReadString());
+						tmScaling = double.Parse(reader.ReadString(), CultureInfo.InvariantCulture);
                         Console.Out.WriteLine("TM scaling = " + tmScaling);
 					}
 					else if(nodeName == "tmWarning")
 					{
-						tmWarning = double.Parse(reader.ReadString());
+						tmWarning = double.Parse(reader.ReadString(), CultureInfo.InvariantCulture);
                         Console.Out.WriteLine("TM warning = " + tmWarning);
 					}
 					else if(nodeName == "tmCritical")
 					{
-						tmCritical = double.Parse(reader.ReadString());
+						tmCritical = double.Parse(reader.ReadString(), CultureInfo.InvariantCulture);
                         Console.Out.WriteLine("TM critical = " + tmCritical);
 					}
 					else if(nodeName == "separator")
@@ -380,7 +384,7 @@ namespace MiriTra
 								cmd.responseString = reader.ReadString();
 							else if(nodeName == "commandDescription")
 								cmd.commandDescription = reader.ReadString();
-							else if(nodeName == "arguments" || nodeName == "parameters")
+							else if((nodeName == "arguments" || nodeName == "parameters") && !reader.IsEmptyElement)
 							{
 								List<Parameter> argsList = new List<Parameter>();
 								while(!((reader.Name == "parameters" || reader.Name == "arguments") && (reader.NodeType == XmlNodeType.EndElement)))
@@ -413,7 +417,7 @@ namespace MiriTra
 								}
 								cmd.arguments = argsList.ToArray();
 							}
-							else if(nodeName == "responses")
+							else if(nodeName == "responses" && !reader.IsEmptyElement)
 							{
 								List<Parameter> respList = new List<Parameter>();
 								
@@ -443,7 +447,7 @@ namespace MiriTra
 								}
 								cmd.responses = respList.ToArray();
 							}
-							else if(nodeName == "example")
+							else if(nodeName == "example" && !reader.IsEmptyElement)
 							{
 								while(!((reader.Name == "example") && (reader.NodeType == XmlNodeType.EndElement)))
 								{
@@ -501,14 +505,14 @@ namespace MiriTra
 							{
 								string[] vals = reader.ReadString().Split("\n".ToCharArray());
                                 for (int i = 0; i < steps; i++)
-                                    prof.KV[i] = double.Parse(vals[i + 1].Trim());
+                                    prof.KV[i] = double.Parse(vals[i + 1].Trim(), CultureInfo.InvariantCulture);
 								reader.Read();
 							}
 							else if(nodeName == "mA" && prof != null)
 							{
 								string[] vals = reader.ReadString().Split("\n".ToCharArray());
 								for(int i = 0; i < steps; i++)
-									prof.mA[i] = double.Parse(vals[i + 1].Trim());
+									prof.mA[i] = double.Parse(vals[i + 1].Trim(), CultureInfo.InvariantCulture);
 								reader.Read();
 							}
 							else if(nodeName == "Time" && prof != null)
@@ -554,24 +558,28 @@ namespace MiriTra
         public static string GenerateCommandFormatHTML(List<CmdParts> format, int arg_count = 0)
         {
             string s = "";
+            // A response format shows the response start and stop bytes.
+            bool response = format == serialResponse || format == ipResponse || format == usbResponse;
+            byte first = response ? rstart : start;
+            byte last = response ? rstop : stop;
             foreach (CmdParts part in format)
             {
                 switch (part)
                 {
                     case CmdParts.CmdPreamble:
-                        if ((start >= (byte)'!') && (start < 127))
-                            s += (char)start;
+                        if ((first >= (byte)'!') && (first < 127))
+                            s += (char)first;
                         else
-                            s += "&lt;0x" + System.Convert.ToString(start, 16).PadLeft(2, '0') + "&gt;";
+                            s += "&lt;0x" + System.Convert.ToString(first, 16).PadLeft(2, '0') + "&gt;";
                         break;
                     case CmdParts.CmdString:
                         s += "&lt;CMD&gt;";
                         break;
                     case CmdParts.CmdEnd:
-                        if ((stop >= (byte)'!') && (stop < 127))
-                            s += (char)stop;
+                        if ((last >= (byte)'!') && (last < 127))
+                            s += (char)last;
                         else
-                            s += "&lt;0x" + System.Convert.ToString(stop, 16).PadLeft(2, '0') + "&gt;";
+                            s += "&lt;0x" + System.Convert.ToString(last, 16).PadLeft(2, '0') + "&gt;";
                         break;
                     case CmdParts.CmdSeparator:
                         if (separator == 0x20)
@@ -648,14 +656,20 @@ namespace MiriTra
             string line = "";
             while (templateStep < 4)
             {
+                // The command is taken before the step can advance, so each template's last line
+                // is still filled with the command of the step it was read in.
+                Command cmd = new Command();
+                string cmdName = "";
+                if (templateStep == 2)
+                {
+                    cmd = (Command)cmdEnum.Value;
+                    cmdName = (string)cmdEnum.Key;
+                }
+
                 switch (templateStep)
                 {
                     case 0:
                         line = headerReader.ReadLine();
-                        // EndOfStream is checked after ReadLine, so each template's last line is
-                        // still processed while the step has already advanced. The last line of
-                        // the command template is therefore substituted with the next command, or
-                        // with the footer step's empty Command.
                         if (headerReader.EndOfStream)
                         {
                             headerReader.Close();
@@ -700,13 +714,6 @@ namespace MiriTra
 
                 int start_index = 0;
                 int end_index = 0;
-                Command cmd = new Command();
-                string cmdName = "";
-                if (templateStep == 2)
-                {
-                    cmd = (Command)cmdEnum.Value;
-                    cmdName = (string)cmdEnum.Key;
-                }
 
                 if (line.Contains("%"))
                 {
@@ -791,11 +798,10 @@ namespace MiriTra
                                     line = line.Replace(placeholder, outstr);
                                     break;
 
-                                // Replacing "%%" with "%" can create a new '%' pair on the next
-                                // pass. A line holding "%%" and another placeholder may then be
-                                // misread.
+                                // A literal percent sign is held as NUL until every placeholder
+                                // is resolved, so it cannot pair with the next one.
                                 case "%%":
-                                    line = line.Replace(placeholder, "%");
+                                    line = line.Replace(placeholder, "\0");
                                     break;
 
                                 case "%CMD_LIST_SERIAL%":
@@ -813,6 +819,7 @@ namespace MiriTra
                             }
                         }
                     }
+                    line = line.Replace("\0", "%");
                 }
                 output.WriteLine(line);
             }
@@ -1142,8 +1149,7 @@ namespace MiriTra
                         foreach (char c_ in str)
                             outbuff[bytenum++] = (byte)c_;
                         // Every example argument is followed by a comma, including the last one,
-                        // so "a,b" is stored as "a,b,". The reader's Split therefore yields an
-                        // extra empty entry.
+                        // so "a,b" is stored as "a,b,". The reader drops the empty entry after it.
                         outbuff[bytenum++] = (byte)',';
                     }
                 }
@@ -1170,17 +1176,17 @@ namespace MiriTra
 
                 foreach (double kv in seasoning.KV)
                 {
-                    // Seasoning kV and mA are stored as unsigned 16-bit hundredths, and the
-                    // fraction is truncated. For example, 12.345 becomes 1234, which is read back
-                    // as 12.34. Values of 655.36 or more, or negative values, do not fit in 16
-                    // bits and will not read back as the original.
-                    ushort val = (ushort)(kv * 100);
+                    // Seasoning kV and mA are stored as unsigned 16-bit hundredths, rounded to the
+                    // nearest. For example, 0.29 becomes 29, which is read back as 0.29. Values of
+                    // 655.36 or more, or negative values, do not fit in 16 bits and will not read
+                    // back as the original.
+                    ushort val = (ushort)Math.Round(kv * 100);
                     outbuff[bytenum++] = (byte)((val & 0xFF00) >> 8);
                     outbuff[bytenum++] = (byte)(val & 0x00FF);
                 }
                 foreach (double mA in seasoning.mA)
                 {
-                    ushort val = (ushort)(mA * 100);
+                    ushort val = (ushort)Math.Round(mA * 100);
                     outbuff[bytenum++] = (byte)((val & 0xFF00) >> 8);
                     outbuff[bytenum++] = (byte)(val & 0x00FF);
                 }
@@ -1239,8 +1245,7 @@ namespace MiriTra
                     outbuff[bytenum++] = (byte)c_;
                 outbuff[bytenum++] = 0;
             }
-            // supportedPorts is built by appending in Parse and is not reset there, so it must be
-            // non-null by this point or this loop throws.
+            // supportedPorts is built by appending in Parse, which starts it empty.
             foreach (char c_ in supportedPorts)
                 outbuff[bytenum++] = (byte)c_;
             outbuff[bytenum++] = 0;
@@ -1281,6 +1286,7 @@ namespace MiriTra
             ipResponse = new List<CmdParts>();
             usbFormat = new List<CmdParts>();
             usbResponse = new List<CmdParts>();
+            startString = stopString = respStartString = respStopString = null;
 
             separatorAfterLastArg = false;
             includeEndCharInChecksum = true;
@@ -1390,10 +1396,9 @@ namespace MiriTra
                     }
 
                     string sTemp;
-                    // An empty stored string leaves the field at its current value instead of
-                    // setting it to "". This is needed because SaveBinary writes a null string as
-                    // an empty one. A value left from an earlier load or parse can therefore
-                    // survive here.
+                    // An empty stored string leaves the field null, as it was reset above, instead
+                    // of setting it to "". This is needed because SaveBinary writes a null string
+                    // as an empty one.
                     if (statsLen >= 7)
                     {
                         sTemp = "";
@@ -1530,11 +1535,9 @@ namespace MiriTra
                             exampleArgs += (char)binData[pos++];
                         pos++;
 
-                        // An empty stored list splits into a one-element array holding "". When
-                        // SaveBinary wrote a trailing comma after each argument, the split also
-                        // yields a trailing empty element, so the array is not identical to what
-                        // the XML parser produced.
-                        c.exampleArgs = exampleArgs.Split(",".ToCharArray());
+                        // Empty entries, from the comma SaveBinary writes after each argument or from
+                        // an empty list, are dropped, so the array holds the example's arguments.
+                        c.exampleArgs = exampleArgs.Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
 
                         commands.Add(name, c);
                     }
