@@ -134,6 +134,8 @@ namespace Tests
                 s.Get<RadioButton>("rb_customProfile").Checked = true;
                 s.Get<CheckBox>("cb_stayOnAfterSeasoning").Checked = false;
 
+                // A setpoint edit left open is dropped by the start.
+                Ui.Type(s.Form, s.Gauge("setpointContainer"), "14seg_kvSetpoint", "7");
                 Ui.Click(s.Form, "btn_seasoningStartStop_Click");
                 Assert.Equal("High voltage will be applied when you click OK.", d.Last);
                 Assert.Equal("Stop Seasoning", s.Get<Button>("btn_seasoningStartStop").Text);
@@ -144,6 +146,8 @@ namespace Tests
                 Assert.StartsWith("Seasoning (33%, 00:02 remaining)", s.Get<ToolStripStatusLabel>("lbl_Seasoning").Text);
                 Assert.True(Ui.Until(() => d.Last == "Seasoning has completed!"));
                 Assert.Equal("0", HV(s));
+                Ui.Type(s.Form, s.Gauge("setpointContainer"), "14seg_kvSetpoint", "12\r");
+                Assert.Equal(12, unit.GetKVSet());
 
                 // Stopped half way, a new start offers to resume at the step it stopped on.
                 s.Get<CheckBox>("cb_stayOnAfterSeasoning").Checked = true;
@@ -159,6 +163,16 @@ namespace Tests
                 Assert.Equal(30, unit.GetKVSet());
                 Assert.True(Ui.Until(() => d.Last == "Seasoning has completed!"));
                 Assert.Equal("1", HV(s));
+
+                // HV dropping on the tick that ends the last row stops the run, and HV stays off.
+                Ui.Click(s.Form, "btn_seasoningStartStop_Click");
+                Ui.Set(s.Form, "seasonStep", 1);
+                Ui.Set(s.Form, "seasonCurrentStepSec", 1);
+                unit.SetHV(false);
+                Ui.Set(s.Form, "gHVOn", false);
+                Ui.Click(s.Form, "seasoningTimer_Tick");
+                Assert.StartsWith("HV turned off unexpectedly!", d.Last);
+                Assert.Equal("0", HV(s));
             }
         }
 
@@ -294,6 +308,11 @@ namespace Tests
                     UnitTests.ServiceClick(s, "alt");
                     Assert.True(Ui.Until(() => s.Get<TabControl>("tc_Main").TabPages.Contains(s.Get<TabPage>("tab_Production"))));
                     s.Get<NumericUpDown>("num_guiCount").Value = 2;
+                    // Closing the dialog launches nothing.
+                    d.Answer(f => f.Close());
+                    Ui.Click(s.Form, "btn_launchGUIs_Click");
+                    Assert.True(s.Form.Visible);
+                    Assert.False(File.Exists(batch));
                     d.Answer(f =>
                     {
                         ComboBox[] combos = f.Controls.OfType<ComboBox>().ToArray();

@@ -80,6 +80,13 @@ namespace Tests
                 Ui.Click(s.Form, "pb_onOffSwitch_Click");
                 ToolStripStatusLabel faultStatus = s.Get<ToolStripStatusLabel>("lbl_faultStatus");
                 Assert.True(Ui.Until(() => Led(s, "led_kvHigh") == 1 && faultStatus.Text == "FAULT!"));
+                // A fault query that fails keeps the fault shown.
+                unit.Disconnect();
+                Ui.Set(s.Form, "gMainCommState", 8);
+                Ui.Click(s.Form, "blinkingLights_Tick");
+                Assert.Equal("FAULT!", faultStatus.Text);
+                Assert.Equal(1, s.Get<int>("gFaultCode"));
+                unit.Connect();
                 Ui.Click(s.Form, "btn_ResetFaults_Click");
                 Assert.True(Ui.Until(() => Led(s, "led_kvHigh") == 0 && faultStatus.Text == "No Faults"));
 
@@ -129,6 +136,10 @@ namespace Tests
                 Ui.Type(s.Form, s.Gauge("monitorContainer"), "14seg_kvRdbk", "12\r");
                 Assert.Null(s.Get<NumericIndicator>("keyTarget"));
                 Assert.Equal(0.5, s.Get<Comms>("Monoblock").GetKVSet());
+
+                // A second decimal point is ignored.
+                Ui.Type(s.Form, setpoints, "14seg_kvSetpoint", "1.2.5\r");
+                Assert.Equal(1.25, s.Get<Comms>("Monoblock").GetKVSet());
             }
         }
     }

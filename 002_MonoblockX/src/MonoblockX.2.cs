@@ -117,20 +117,24 @@ namespace MonoblockX
                         break;
                     case 8:
                         //faults
-                        gFaultCode = 0;
+                        CommResult faultResult;
                         try
                         {
-                            // If GetFaults throws, gFaultCode is reset to 0.
-                            gFaultCode = Monoblock.GetFaults();
+                            // A query that fails or throws keeps the last known fault code, and
+                            // the lights and label stay as they were.
+                            byte faultCode = Monoblock.GetFaults();
+                            faultResult = Monoblock.GetLastResult();
+                            if(faultResult == CommResult.CmdGood)
+                                gFaultCode = faultCode;
                         }
                         catch
                         {
-                            gFaultCode = 0;
+                            faultResult = CommResult.CmdErr;
                         }
                         // Only codes listed in Config.faultList change the lights. A nonzero code
                         // missing from the list leaves the previous indicators and label as they
                         // were.
-                        if(Monoblock.GetLastResult() == CommResult.CmdGood && Config.faultList.ContainsKey(gFaultCode))
+                        if(faultResult == CommResult.CmdGood && Config.faultList.ContainsKey(gFaultCode))
                         {
                             //Turn off all lights first
                             faultContainer.StateIndicators["led_overTemp"].Value = 0;
@@ -186,7 +190,7 @@ namespace MonoblockX
                                     break;
                             }
                         }
-                        else if(gFaultCode == 0)
+                        else if(faultResult == CommResult.CmdGood && gFaultCode == 0)
                         {
                             lbl_faultStatus.Text = "No Faults";
                             lbl_faultStatus.BackColor = Color.GreenYellow;
@@ -314,7 +318,7 @@ namespace MonoblockX
                     // "3" shows 123.
                     keyTarget.Value = Double.Parse(scratchPad);
                 }
-                else if(keyChar == 0x2E)  //decimal pressed
+                else if(keyChar == 0x2E && !scratchPad.Contains("."))  //decimal pressed, once
                 {
                     if(scratchPad == "")
                     {
@@ -525,7 +529,7 @@ namespace MonoblockX
         {
             if(keyTarget != null)
             {
-                keyTarget.BackColor = Color.LightGreen;
+                keyTarget.BackColor = Color.OliveDrab;
                 keyTarget.BackGradientEndColor = Color.GreenYellow;
                 keyTarget.Value = oldValue;
                 scratchPad = "";
@@ -539,7 +543,7 @@ namespace MonoblockX
         {
             if(keyTarget != null)
             {
-                keyTarget.BackColor = Color.LightGreen;
+                keyTarget.BackColor = Color.OliveDrab;
                 keyTarget.BackGradientEndColor = Color.GreenYellow;
                 keyTarget.Value = oldValue;
                 scratchPad = "";
@@ -844,7 +848,7 @@ namespace MonoblockX
                 if(keyTarget != null)
                 {
                     keyTarget.Value = oldValue;
-                    keyTarget.BackColor = Color.LightGreen;
+                    keyTarget.BackColor = Color.OliveDrab;
                     keyTarget.BackGradientEndColor = Color.GreenYellow;
                     decInput = false;
                     scratchPad = "";

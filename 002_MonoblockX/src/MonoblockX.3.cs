@@ -17,7 +17,7 @@ namespace MonoblockX {
 
                 saveFile.DefaultExt = "txt";
                 saveFile.Filter = "ZENMERIO Seasoning Text File (*.txt)|*.txt";
-                saveFile.InitialDirectory = System.Reflection.Assembly.GetExecutingAssembly().Location + "\\Seasoning Profiles";
+                saveFile.InitialDirectory = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\Seasoning Profiles";
 
                 DialogResult result = saveFile.ShowDialog();
 
@@ -133,7 +133,7 @@ namespace MonoblockX {
 
         private void btn_launchGUIs_Click(object sender, EventArgs e) {
             MultiGUICommCfg subform = new MultiGUICommCfg((int) (num_guiCount.Value));
-            subform.ShowDialog();
+            if (subform.ShowDialog() != DialogResult.OK) return;
 
             string execFile = System.Reflection.Assembly.GetExecutingAssembly().Location;
 

@@ -638,10 +638,12 @@ namespace MonoblockX
             prog_Seasoning.Value = percent;
 
             // The run is stopped if HV drops during seasoning, and the operator must restart it.
+            // The tick ends there, so no further setpoints or HV switching follow.
             if (!gHVOn)
             {
                 stopSeasoning();
                 MessageBox.Show("HV turned off unexpectedly! Check system and click Start Seasoning to resume");
+                return;
             }
 
             // A row is finished when its seconds reach zero. The step index then moves on, and the

@@ -83,7 +83,7 @@ namespace MonoblockX
         }
 
         /// <summary>
-        /// The choices are taken however the dialog closes, since every copy needs settings.
+        /// The choices are taken as the dialog closes; the caller uses them only after OK.
         /// </summary>
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
