@@ -6,6 +6,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using MiriTra;
 using Xunit;
@@ -236,8 +237,7 @@ namespace Tests
                 Assert.Contains("Bootloader failed on line 1 of 5!", Errors(() => Upload(f => Comms.TIUploadFirmwareTCP("127.0.0.1", peer.Port, Firmware, f))));
             using (ScriptedPeer peer = new ScriptedPeer())
             {
-                System.Threading.Tasks.Task<List<FirmwareStatusReport>> silent = System.Threading.Tasks.Task.Run(
-                    () => Upload(f => Comms.TIUploadFirmwareTCP("127.0.0.1", peer.Port, Firmware, f)));
+                Task<List<FirmwareStatusReport>> silent = Task.Run(() => Upload(f => Comms.TIUploadFirmwareTCP("127.0.0.1", peer.Port, Firmware, f)));
                 Assert.True(silent.Wait(30000));
                 Assert.Equal(FirmwareErrorCodes.BootloaderNotResponding, silent.Result.Single().ErrorCode);
             }
