@@ -110,7 +110,8 @@ namespace Tests
                 LinearPointer thermometer = s.Gauge("tempGaugeContainer").LinearGauges[0].Pointers[0];
                 Assert.True(Ui.Until(() => thermometer.Value > 40));
                 Assert.True(Ui.Until(() => Led(s, "led_overTemp") == 1, 15000));
-                Assert.False(s.Get<bool>("gHVOn"));
+                // The status slot comes before the fault slot in the poll, so HV OFF may show one cycle later.
+                Assert.True(Ui.Until(() => !s.Get<bool>("gHVOn"), 3000));
             }
         }
 
