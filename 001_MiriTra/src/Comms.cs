@@ -668,8 +668,6 @@ namespace MiriTra
             {
                 if (SendCommand(Config.commands["GetKVSet"]) == CommResult.CmdGood)
                 {
-                    // The result is not used. The cast still throws if the field is not a string.
-                    char[] test = ((String)ReceivedData[0]).ToCharArray();
                     return Double.Parse((String)this.ReceivedData[0]) * Config.kvScaling;
                 }
             }
@@ -1129,11 +1127,11 @@ namespace MiriTra
                     socket = null;
                     retVal = new String[6];
                     retVal[0] = "SERIAL";
-                    port.PortName = (String)input.ReadLine();
+                    port.PortName = input.ReadLine();
                     retVal[1] = port.PortName;
-                    port.BaudRate = (Int32)Int32.Parse(input.ReadLine());
+                    port.BaudRate = Int32.Parse(input.ReadLine());
                     retVal[2] = "" + port.BaudRate;
-                    port.DataBits = (Int32)Int32.Parse(input.ReadLine());
+                    port.DataBits = Int32.Parse(input.ReadLine());
                     retVal[3] = "" + port.DataBits;
                     // An unknown parity or stop-bits string leaves the port default and a null in
                     // the array.
@@ -1293,7 +1291,7 @@ namespace MiriTra
                     // A 0 placeholder is written here and replaced after the loop, because the
                     // checksum needs bytes that come later in the format.
                     csPos = cnt;
-                    buf[cnt++] = (Byte)0;//compute checksum
+                    buf[cnt++] = 0;//compute checksum
                 }
                 else if (part == Config.CmdParts.CmdEnd)
                 {
@@ -1313,7 +1311,7 @@ namespace MiriTra
                 }
                 else if (part == Config.CmdParts.CmdCarriageReturn)
                 {
-                    buf[cnt++] = (byte)0x0D;
+                    buf[cnt++] = 0x0D;
                 }
                 else if (part == Config.CmdParts.CmdNewline)
                 {
@@ -1332,7 +1330,7 @@ namespace MiriTra
                 {
                     // Only the first stop byte is added, even when a multi-character stop string
                     // was written.
-                    calcCheck += (int)buf[endPos];
+                    calcCheck += buf[endPos];
                 }
                 // Checksum rule: subtract the byte sum from 0x100, keep the low 7 bits, then set
                 // bit 6 so the result is always a printable byte in 0x40..0x7F. Example: a sum of
@@ -1546,7 +1544,7 @@ namespace MiriTra
                 }
                 else if (part == Config.CmdParts.CmdCarriageReturn)
                 {
-                    if(buf[byteReadPos++] != (byte)0x0D)
+                    if(buf[byteReadPos++] != 0x0D)
                     {
                         retVal = CommResult.CmdErr;
                     }
@@ -1570,7 +1568,7 @@ namespace MiriTra
                 }
                 if(Config.includeEndCharInChecksum)
                 {
-                    calcCheck += (int)buf[endPos];
+                    calcCheck += buf[endPos];
                 }
                 // This is the same 7-bit, 0x40-based checksum that BuildCommand produces. The
                 // received checksum byte is left out of the sum through the i != csPos test.
@@ -1771,7 +1769,6 @@ namespace MiriTra
                         // apart, not as an upfront sleep. An empty read never resets it.
                         while (waitCount < timeout)
                         {
-                            read = 0;
                             read = (int)usbPort.Read(raw, (UInt32)count, (UInt32)(raw.Length - count));
                             if (read > 0)
                             {
@@ -2123,7 +2120,6 @@ namespace MiriTra
                         // going.
                         while (waitCount < 50)
                         {
-                            read = 0;
                             read = (int)usbPort.Read(buf, (UInt32)respLen, (UInt32)(buf.Length-respLen));
                             if (read > 0)
                             {
@@ -2303,7 +2299,6 @@ namespace MiriTra
             bytesRead = 0;
             for (lineCount = 0; lineCount < fileArray.Length; lineCount++)
             {
-                Char[] BackupBuffer = new Char[256];
                 String fileLine = fileArray[lineCount];
                 uploadStatus = FirmwareUploadStates.UploadingFile;
 
@@ -2321,7 +2316,6 @@ namespace MiriTra
                 theBuffer[fileLine.Length + 6] = SPCUend;
                 theController.Write(theBuffer, 0, (fileLine.Length + 7));
 
-                Array.Copy(theBuffer, BackupBuffer, theBuffer.Length);
                 Array.Clear(theBuffer, 0, theBuffer.Length);
                 bytesRead = 0;
                 // Waits up to 6000 polls of 5 ms, about 30 s, for ETX. timerCount keeps counting
@@ -2747,7 +2741,6 @@ namespace MiriTra
                 bytesRead = 0;
                 for (lineCount = 0; lineCount < fileArray.Length; lineCount++)
                 {
-                    Char[] BackupBuffer = new Char[256];
                     String fileLine = fileArray[lineCount];
                     uploadStatus = FirmwareUploadStates.UploadingFile;
 
@@ -2763,7 +2756,6 @@ namespace MiriTra
                     theBuffer[fileLine.Length + 6] = SPCUend;
                     theController.Write(theBuffer, 0, (fileLine.Length + 7));
                     
-                    Array.Copy(theBuffer, BackupBuffer, theBuffer.Length);
                     Array.Clear(theBuffer, 0, theBuffer.Length);
                     bytesRead = 0;
                     while (timerCount < 6000 && !theBuffer.Contains(SPCUend))
