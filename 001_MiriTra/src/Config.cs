@@ -835,9 +835,8 @@ namespace MiriTra
             output.WriteLine("<h1>Command format</h1>");
             int argcnt = 0;
 
-            foreach (Command cmd_ in Config.commands.Values)
+            foreach (Command cmd in Config.commands.Values)
             {
-                Command cmd = (Command)cmd_;
                 if (cmd.arguments.Length > argcnt)
                     argcnt = cmd.arguments.Length;
             }
@@ -851,9 +850,8 @@ namespace MiriTra
                 output.WriteLine("<h1>Response format</h1>");
 
                 argcnt = 0;
-                foreach (Command cmd_ in Config.commands.Values)
+                foreach (Command cmd in Config.commands.Values)
                 {
-                    Command cmd = (Command)cmd_;
                     if (cmd.responses.Length > argcnt)
                         argcnt = cmd.responses.Length;
                 }
@@ -865,7 +863,7 @@ namespace MiriTra
 
             foreach (string cmdName in Config.commands.Keys)
             {
-                Command cmd = (Command)Config.commands[cmdName];
+                Command cmd = Config.commands[cmdName];
                 output.WriteLine("<hr>\r\n");
                 output.WriteLine("<b>Command name:</b>&nbsp;" + cmdName + "<br>");
                 output.WriteLine("<b>Command description:</b>&nbsp;" + cmd.commandDescription + "<br>");
@@ -926,15 +924,15 @@ namespace MiriTra
             ushort length = 0;
             ushort checksum = 0;
             ushort bytenum = 0;
-            outbuff[bytenum++] = (byte)0xCD; // Save magic numbers that verify this
-            outbuff[bytenum++] = (byte)0xCB; // file is legit.
+            outbuff[bytenum++] = 0xCD; // Save magic numbers that verify this
+            outbuff[bytenum++] = 0xCB; // file is legit.
 
             int c;
 
             // XML model number
             foreach (char modelchr in modelNumber)
                 outbuff[bytenum++] = (byte)modelchr;
-            outbuff[bytenum++] = (byte)0; // Terminates string
+            outbuff[bytenum++] = 0; // Terminates string
 
             // Misc statics
             outbuff[bytenum++] = (byte)((ushort.Parse(xNum) & 0xFF00) >> 8);
@@ -944,12 +942,12 @@ namespace MiriTra
             // for the USB formats, 5 for the response bytes, 6 for includeEndCharInChecksum, 7 for
             // the framing strings, response strings and parameter lengths, and 8 for the readback
             // scalings. This writer always emits all of them, so the value must stay at least 8.
-            outbuff[bytenum++] = (byte)0;
-            outbuff[bytenum++] = (byte)8;
+            outbuff[bytenum++] = 0;
+            outbuff[bytenum++] = 8;
 
             foreach (char pnchr in partNumber)
                 outbuff[bytenum++] = (byte)pnchr;
-            outbuff[bytenum++] = (byte)0; // Terminates string
+            outbuff[bytenum++] = 0; // Terminates string
 
             // Multi-byte integers in this file are big-endian. The scalings below, though, use
             // BitConverter's native byte order.
@@ -1055,7 +1053,6 @@ namespace MiriTra
             outbuff[bytenum++] = (byte)commands.Count; // Write number of commands
 
             // Loop through all commands
-            Parameter param;
             foreach(string cmdName in commands.Keys)
             {
                 Command cmd = commands[cmdName];
@@ -1090,9 +1087,8 @@ namespace MiriTra
                 outbuff[bytenum++] = (byte)cmd.responses.Length;
 
                 // Write arguments
-                foreach (Parameter cmdParam in cmd.arguments)
+                foreach (Parameter param in cmd.arguments)
                 {
-                    param = (Parameter)cmdParam;
                     foreach (char c_ in param.paramName)
                         outbuff[bytenum++] = (byte)c_;
                     outbuff[bytenum++] = 0;
@@ -1109,9 +1105,8 @@ namespace MiriTra
                 }
 
                 // Write responses
-                foreach (Parameter cmdParam in cmd.responses)
+                foreach (Parameter param in cmd.responses)
                 {
-                    param = (Parameter)cmdParam;
                     foreach (char c_ in param.paramName)
                         outbuff[bytenum++] = (byte)c_;
                     outbuff[bytenum++] = 0;
@@ -1213,22 +1208,22 @@ namespace MiriTra
             // Command Formatting Data
             outbuff[bytenum++] = (byte)Config.serialFormat.Count;
             foreach (CmdParts cmdPart in Config.serialFormat)
-                outbuff[bytenum++] = (byte)(int)cmdPart;
+                outbuff[bytenum++] = (byte)cmdPart;
             outbuff[bytenum++] = (byte)Config.serialResponse.Count;
             foreach (CmdParts cmdPart in Config.serialResponse)
-                outbuff[bytenum++] = (byte)(int)cmdPart;
+                outbuff[bytenum++] = (byte)cmdPart;
             outbuff[bytenum++] = (byte)Config.ipFormat.Count;
             foreach (CmdParts cmdPart in Config.ipFormat)
-                outbuff[bytenum++] = (byte)(int)cmdPart;
+                outbuff[bytenum++] = (byte)cmdPart;
             outbuff[bytenum++] = (byte)Config.ipResponse.Count;
             foreach (CmdParts cmdPart in Config.ipResponse)
-                outbuff[bytenum++] = (byte)(int)cmdPart;
+                outbuff[bytenum++] = (byte)cmdPart;
             outbuff[bytenum++] = (byte)Config.usbFormat.Count;
             foreach (CmdParts cmdPart in Config.usbFormat)
-                outbuff[bytenum++] = (byte)(int)cmdPart;
+                outbuff[bytenum++] = (byte)cmdPart;
             outbuff[bytenum++] = (byte)Config.usbResponse.Count;
             foreach (CmdParts cmdPart in Config.usbResponse)
-                outbuff[bytenum++] = (byte)(int)cmdPart;
+                outbuff[bytenum++] = (byte)cmdPart;
             
             binaryWriter.Write(outbuff, 0, bytenum);
             for (c = 0; c < bytenum; c++)
@@ -1577,7 +1572,7 @@ namespace MiriTra
                         {
                             val = (ushort)(binData[pos++] << 8);
                             val += (binData[pos++]);
-                            sp.seconds[t] = (int)val;
+                            sp.seconds[t] = val;
                         }
                         
                         if (binData[pos++] == 0x01)
