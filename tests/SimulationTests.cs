@@ -83,7 +83,7 @@ namespace Tests
                 // A fault query that fails keeps the fault shown.
                 unit.Disconnect();
                 Ui.Set(s.Form, "gMainCommState", 8);
-                Ui.Click(s.Form, "blinkingLights_Tick");
+                Ui.Click(s.Form, "autoPolling_Tick");
                 Assert.Equal("FAULT!", faultStatus.Text);
                 Assert.Equal(1, s.Get<int>("gFaultCode"));
                 unit.Connect();

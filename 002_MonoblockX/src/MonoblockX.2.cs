@@ -18,7 +18,7 @@ namespace MonoblockX
         /// filament current, and slot 5 only uses up a tick. While disconnected, each tick instead
         /// probes the link and tries to re-establish it.
         /// </summary>
-        private void blinkingLights_Tick(object sender, EventArgs e)
+        private void autoPolling_Tick(object sender, EventArgs e)
         {
             if(connectionActive)
             {
@@ -344,7 +344,7 @@ namespace MonoblockX
                                 // This keeps the integer part of the shown value and appends the
                                 // remaining buffer as a fraction.
                                 int temp = (int)keyTarget.Value;
-                                keyTarget.Value = temp + Double.Parse("0.".ToString() + scratchPad);
+                                keyTarget.Value = temp + Double.Parse("0." + scratchPad);
                             }
                         }
                         catch
@@ -567,7 +567,7 @@ namespace MonoblockX
                 Logger.Write(Logger.Levels.log_info, "Initial connection, retrieving model number...");
                 Monoblock.GetModelNumber();
                 Logger.Write(Logger.Levels.log_info, "Initial connection, retrieving firmware revision...");
-                this.Text = this.Text = "MonoblockX - " + Config.modelNumber;
+                this.Text = "MonoblockX - " + Config.modelNumber;
                 string[] fwRev = Monoblock.GetFirmwareRev();
                 CommResult resultFirmware = Monoblock.GetLastResult();
                 if(resultFirmware == CommResult.CmdGood)

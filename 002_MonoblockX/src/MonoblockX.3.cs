@@ -394,7 +394,7 @@ namespace MonoblockX {
                     this.faultContainer.StateIndicators[x].Size.Height = spacing * 0.85f;
 
                     this.faultContainer.Labels[x].Location.Y = offset + (x * spacing);
-                    this.faultContainer.Labels[x].Size.Height = spacing * 0.85f; ;
+                    this.faultContainer.Labels[x].Size.Height = spacing * 0.85f;
                 }
             }
         }

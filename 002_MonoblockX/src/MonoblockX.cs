@@ -193,7 +193,7 @@ namespace MonoblockX
 
             // Polls every 50 ms; it starts disabled and is switched on elsewhere.
             this.autoPolling.Interval = 50;
-            this.autoPolling.Tick += new System.EventHandler(this.blinkingLights_Tick);
+            this.autoPolling.Tick += new System.EventHandler(this.autoPolling_Tick);
             this.autoPolling.Enabled = false;
 
             this.rb_commDebugAutoPollOn.Checked = false;
@@ -628,7 +628,7 @@ namespace MonoblockX
 
             // Percent of the total profile elapsed. For example, 90 of 600 s gives 15.
             // seasonTotalSeconds must be non-zero here.
-            int percent = (int)((double)seasonTotalElapsed / (double)seasonTotalSeconds * 100.0);
+            int percent = (int)((double)seasonTotalElapsed / seasonTotalSeconds * 100.0);
 
             // Remaining time is shown as two-digit mm:ss. For example, 125 s left gives "02:05".
             string min = ((seasonTotalSeconds - seasonTotalElapsed) / 60).ToString("0#");
