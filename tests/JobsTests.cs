@@ -258,7 +258,7 @@ namespace Tests
         {
             string dir = Repo.TempDir();
             Directory.CreateDirectory(Path.Combine(dir, "Documentation"));
-            foreach (string t in Directory.GetFiles(Path.Combine(Repo.Root, "002_MonoblockX", "Documentation")))
+            foreach (string t in Directory.GetFiles(Path.Combine(Repo.Root, "MonoblockX", "Documentation")))
                 File.Copy(t, Path.Combine(dir, "Documentation", Path.GetFileName(t)));
             // A placeholder on the command template's last line takes that command too.
             File.AppendAllText(Path.Combine(dir, "Documentation", "doc_cmds.template"), "<p>End of %CMD_NAME%</p>\n");

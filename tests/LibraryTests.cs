@@ -311,7 +311,7 @@ namespace Tests
         [Fact]
         public void ExamplePrintsModelFirmwareAndSetpointsOverSerialAndEthernet()
         {
-            string exe = Path.Combine(Repo.Root, "001_MiriTra", "example", "bin", "Debug", "net48", "MiriTraExample.exe");
+            string exe = Path.Combine(Repo.Root, "MiriTra", "example", "bin", "Debug", "net48", "MiriTraExample.exe");
             Func<string, string> run = where =>
             {
                 System.Diagnostics.Process p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono",

@@ -24,7 +24,7 @@ namespace Tests
 
         public static string ConfigXml
         {
-            get { return Path.Combine(Root, "002_MonoblockX", "config", "Monoblock.xml"); }
+            get { return Path.Combine(Root, "MonoblockX", "config", "Monoblock.xml"); }
         }
 
         /// <summary>Loads the shipped configuration; a simulated start earlier in this process is undone first.</summary>

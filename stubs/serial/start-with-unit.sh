@@ -10,7 +10,7 @@ root="$(cd "$(dirname "$0")/../.." && pwd)"
 port="${PORT:-/dev/ttyUSB0}"
 config="${CONFIG:-config/Monoblock.xml}"
 far="/tmp/supply-$(basename "$port")"
-out="$root/002_MonoblockX/bin/Debug/net48"
+out="$root/MonoblockX/bin/Debug/net48"
 standin="$root/stubs/SupplyStandIn/bin/Debug/net48/SupplyStandIn.exe"
 
 [ -f "$out/MonoblockX.exe" ] && [ -f "$standin" ] || dotnet build "$root/MonoblockX.sln"
